@@ -1,0 +1,53 @@
+using JaldeLio.Table;
+using System.Collections.Generic;
+public class SceneData
+{
+	public int sceneID;
+	public int difficult;
+	public int landscapeID;
+	public List<int> obsAndPropCollectionsEasy;
+	public List<int> obsAndPropCollectionsMiddle;
+	public List<int> obsAndPropCollectionsHard;
+	public int groupID;
+	public string switchName;
+	public SceneData(int id)
+	{
+		this.sceneID = id;
+		Tab_SceneConfig sceneConfigByID = TableManager.GetSceneConfigByID(id);
+		this.difficult = sceneConfigByID.Difficult;
+		this.landscapeID = sceneConfigByID.LandscapeID;
+		// All three lists are rebuilt per instance and keep slot order.
+		this.obsAndPropCollectionsEasy = new List<int>();
+		this.obsAndPropCollectionsMiddle = new List<int>();
+		this.obsAndPropCollectionsHard = new List<int>();
+		// Slot bands overlap: easy reads 0-3, middle 0-7, hard 4-11, so slots 4-7 feed middle and
+		// hard alike.
+		for (int i = 0; i != 4; i++)
+		{
+			int obstacleCollectionIDbyIndex = sceneConfigByID.GetObstacleCollectionIDbyIndex(i);
+			// -1 marks an empty slot; skipping it means a band list can end up empty.
+			if (obstacleCollectionIDbyIndex != -1)
+			{
+				this.obsAndPropCollectionsEasy.Add(obstacleCollectionIDbyIndex);
+			}
+		}
+		for (int j = 0; j != 8; j++)
+		{
+			int obstacleCollectionIDbyIndex2 = sceneConfigByID.GetObstacleCollectionIDbyIndex(j);
+			if (obstacleCollectionIDbyIndex2 != -1)
+			{
+				this.obsAndPropCollectionsMiddle.Add(obstacleCollectionIDbyIndex2);
+			}
+		}
+		for (int k = 4; k != 12; k++)
+		{
+			int obstacleCollectionIDbyIndex3 = sceneConfigByID.GetObstacleCollectionIDbyIndex(k);
+			if (obstacleCollectionIDbyIndex3 != -1)
+			{
+				this.obsAndPropCollectionsHard.Add(obstacleCollectionIDbyIndex3);
+			}
+		}
+		this.groupID = sceneConfigByID.SceneTypeID;
+		this.switchName = sceneConfigByID.SwitchName;
+	}
+}
