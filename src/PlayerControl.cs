@@ -1227,8 +1227,8 @@ public class PlayerControl : MonoBehaviour {
 			// The tap counts only on a "Titan" tag, outside an attack, while Running.
 			if (Physics.Raycast (ray , out hit, 50, LayerMask.NameToLayer ("Attack Ignore Raycast")) && hit.collider.tag.Equals ("Titan") && PlayerCore.isAttacking == false && Running == true)
 			{
-				// Only a giant moving in DIR_FORE can be targeted.
-				if (hit.transform.gameObject.GetComponent<TitanControl>().CurrentMoveDir != TitanMoveDir.DIR_FORE)
+				// Only a giant walking toward the runner (BACK) can be targeted.
+				if (hit.transform.gameObject.GetComponent<TitanControl>().CurrentMoveDir != MoveDirection.BACK)
 				{
 					return;
 				}

@@ -37,7 +37,7 @@ public class ScarecrowControl : MonoBehaviour, IDisappear
 		Debug.Log ("direction:" + direction);
 		StartCoroutine (FlyAway (direction));
 		bIsHit = true;
-		SoundManager.Instance.PlaySound ("Airhit");
+		SoundManager.Instance.PlaySound ("Airhit", false);
         PlayerCore.Instance.OnHitActor((int)m_ActorType);
 		
 	}

@@ -28,7 +28,7 @@ public class TipsManager  {
     /// Overload that attaches Yes/No handlers. A TitleId or DisId of -1 leaves that text empty
     /// instead of looking it up.
     /// </summary>
-    public static void ShowMessageTipsByID(int id, OnClickCallBack onYesClickEvent, OnClickCallBack onNoClickEvent, params object[] arg)
+    public static void ShowMessageTipsByID(int id, OnClickCallBack onYesClickEvent, OnClickCallBack onNoClickEvent = null, params object[] arg)
     {
         var content = JaldeLio.Table.TableManager.GetPopupConfigByID(id);
         if (content == null)

@@ -1,0 +1,5 @@
+// Stand-in for NGUI: UILabel (keeps its text; draws nothing).
+public class UILabel : UIWidget
+{
+    public string text = "";
+}

@@ -1,0 +1,91 @@
+// Stand-in for the Unity engine: PlayerPrefs (kept in a file in Engine.DataFolder, written on each change).
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        // File form: one entry a line, "type<TAB>key<TAB>value" with type i, f or s; tabs, line breaks and backslashes escaped.
+        static Dictionary<string, object> s_values;
+
+        static string FilePath { get { return Path.Combine(Engine.DataFolder, "PlayerPrefs.txt"); } }
+
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (s_values != null) return s_values;
+                s_values = new Dictionary<string, object>();
+                if (!File.Exists(FilePath)) return s_values;
+                foreach (string line in File.ReadAllLines(FilePath, Encoding.UTF8))
+                {
+                    string[] p = line.Split('\t');
+                    if (p.Length != 3) continue;
+                    string key = Unescape(p[1]), v = Unescape(p[2]);
+                    if (p[0] == "i") s_values[key] = int.Parse(v, CultureInfo.InvariantCulture);
+                    else if (p[0] == "f") s_values[key] = float.Parse(v, CultureInfo.InvariantCulture);
+                    else s_values[key] = v;
+                }
+                return s_values;
+            }
+        }
+
+        internal static void Unload() { s_values = null; }
+
+        public static void Save()
+        {
+            Directory.CreateDirectory(Engine.DataFolder);
+            StringBuilder sb = new StringBuilder();
+            foreach (KeyValuePair<string, object> kv in Values)
+            {
+                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
+                string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
+            }
+            File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+        }
+
+        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
+        static string Unescape(string s)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] != '\\' || i + 1 == s.Length) { sb.Append(s[i]); continue; }
+                char c = s[++i];
+                sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
+            }
+            return sb.ToString();
+        }
+
+        static void Set(string key, object value) { Values[key] = value; Save(); }
+
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static void SetString(string key, string value) { Set(key, value ?? ""); }
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue)
+        {
+            object v;
+            return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+        }
+        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key, float defaultValue)
+        {
+            object v;
+            return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
+        }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue)
+        {
+            object v;
+            return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+        }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine: QualitySettings and SystemInfo. Quality values are kept; the device
+// figures are plain defaults that a test or the host may set (SystemInfo's setters are not Unity's).
+namespace UnityEngine
+{
+    public enum AnisotropicFiltering { Disable = 0, Enable = 1, ForceEnable = 2 }
+
+    public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
+
+    public static class QualitySettings
+    {
+        public static AnisotropicFiltering anisotropicFiltering { get; set; } = AnisotropicFiltering.Enable;
+        public static int antiAliasing { get; set; }
+        public static BlendWeights blendWeights { get; set; } = BlendWeights.FourBones;
+        public static int masterTextureLimit { get; set; }
+    }
+
+    public static class SystemInfo
+    {
+        public static string graphicsDeviceName { get; set; } = "Stand-in GPU";
+        public static string graphicsDeviceVendor { get; set; } = "Stand-in";
+        public static int graphicsMemorySize { get; set; } = 128;
+        public static int maxTextureSize { get; set; } = 2048;
+        public static NPOTSupport npotSupport { get; set; } = NPOTSupport.Full;
+        public static int processorCount { get; set; } = 4;
+        public static int systemMemorySize { get; set; } = 1024;
+    }
+
+    public enum NPOTSupport { None = 0, Restricted = 1, Full = 2 }
+}

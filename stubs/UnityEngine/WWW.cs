@@ -1,0 +1,59 @@
+// Stand-in for the Unity engine: WWW (an HTTP GET through System.Net.Http; a coroutine yielding it waits for the answer).
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public sealed class WWW : IDisposable
+    {
+        static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        readonly Task m_task;
+        string m_error, m_text = "";
+        byte[] m_bytes = new byte[0];
+        readonly Dictionary<string, string> m_headers = new Dictionary<string, string>();
+
+        public WWW(string url)
+        {
+            this.url = url;
+            m_task = Fetch(url);
+        }
+
+        async Task Fetch(string address)
+        {
+            try
+            {
+                using (HttpResponseMessage r = await s_client.GetAsync(address).ConfigureAwait(false))
+                {
+                    lock (m_headers)
+                    {
+                        m_headers["STATUS"] = "HTTP/" + r.Version + " " + (int)r.StatusCode + " " + r.ReasonPhrase;
+                        foreach (KeyValuePair<string, IEnumerable<string>> h in r.Headers) m_headers[h.Key] = string.Join(", ", h.Value);
+                        foreach (KeyValuePair<string, IEnumerable<string>> h in r.Content.Headers) m_headers[h.Key] = string.Join(", ", h.Value);
+                    }
+                    m_bytes = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    m_text = System.Text.Encoding.UTF8.GetString(m_bytes);
+                    if (!r.IsSuccessStatusCode) m_error = (int)r.StatusCode + " " + r.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                m_error = e.GetBaseException().Message;
+            }
+        }
+
+        // Blocks until the answer is in (the frames wait for the download).
+        internal void Wait() { m_task.Wait(); }
+
+        public string url { get; private set; }
+        public bool isDone { get { return m_task.IsCompleted; } }
+        public string error { get { return isDone ? m_error : null; } }
+        public string text { get { return isDone ? m_text : ""; } }
+        public Dictionary<string, string> responseHeaders
+        {
+            get { lock (m_headers) return isDone ? new Dictionary<string, string>(m_headers) : new Dictionary<string, string>(); }
+        }
+        public void Dispose() { }
+    }
+}
