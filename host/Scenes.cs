@@ -57,8 +57,9 @@ public static class Scenes
         camera.AddComponent<CameraControl>();
         camera.AddComponent<SmoothFollow>().enabled = false;
         camera.AddComponent<FocusLookAt>().enabled = false;
-        camera.AddComponent<MotionBlur>();
-        camera.AddComponent<FlashEffect>();
+        // The image effects are on only while the role accelerates or turns into the titan.
+        camera.AddComponent<MotionBlur>().enabled = false;
+        camera.AddComponent<FlashEffect>().enabled = false;
         BoxCollider catcher = camera.AddComponent<BoxCollider>();
         catcher.isTrigger = true;
         catcher.size = new Vector3(2, 2, 2);

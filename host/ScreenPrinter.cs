@@ -1,5 +1,6 @@
-// The host's screen: the active NGUI widgets under the UIRoot, a line each, with their path
-// from the UIRoot, text and state.
+// The host's screen: the runner's place, and the active NGUI widgets under the UIRoot, a line
+// each, with their path from the UIRoot, text and state.
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -9,6 +10,12 @@ public static class ScreenPrinter
     {
         StringBuilder screen = new StringBuilder();
         screen.AppendLine("== " + Application.loadedLevelName + " ==");
+        // The runner, as the player sees it behind the widgets: lane, height and what it does.
+        if (PlayerCore.Role != null && PlayerCore.Role.activeInHierarchy)
+        {
+            Vector3 at = PlayerCore.Role.transform.position;
+            screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "Role  x={0:0.0} y={1:0.0} z={2:0.0} {3}", at.x, at.y, at.z, PlayerCore.ActionState));
+        }
         GameObject root = GameObject.FindGameObjectWithTag("UIRoot");
         if (root != null)
         {

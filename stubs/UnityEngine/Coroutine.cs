@@ -37,7 +37,7 @@ namespace UnityEngine
                 Coroutine c = waitFor as Coroutine;
                 if (c != null) return c.done;
                 WWW w = waitFor as WWW;
-                if (w != null) { w.Wait(); return true; }
+                if (w != null) return w.Wait();
                 AsyncOperation a = waitFor as AsyncOperation;
                 if (a != null) return a.isDone;
                 return true;

@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task m_task;
+        bool m_waited;
         string m_error, m_text = "";
         byte[] m_bytes = new byte[0];
         readonly Dictionary<string, string> m_headers = new Dictionary<string, string>();
@@ -43,8 +44,13 @@ namespace UnityEngine
             }
         }
 
-        // Blocks until the answer is in (the frames wait for the download).
-        internal void Wait() { m_task.Wait(); }
+        // A quick answer is waited for, so the frames stay the same from run to run; a slow one
+        // lets the frames run on while it comes, as on a device.
+        internal bool Wait()
+        {
+            if (!m_waited) { m_waited = true; m_task.Wait(TimeSpan.FromSeconds(2)); }
+            return isDone;
+        }
 
         public string url { get; private set; }
         public bool isDone { get { return m_task.IsCompleted; } }
