@@ -1,0 +1,126 @@
+// The rules the game's own classes rest on: the player's money and purchases, the records, the
+// server time and the window history.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using JaldeLio.Table;
+using UnityEngine;
+using Xunit;
+
+public class PlayerDataTests
+{
+    /// <summary>The title line a popup of that PopupConfig id shows.</summary>
+    static string PopupTitle(int id)
+    {
+        return "/Title  \"" + Game.BaseModule.LanguageManager.GetWords(TableManager.GetPopupConfigByID(id).TitleId) + "\"";
+    }
+
+    [Theory]
+    [InlineData(499, "click Panel/MainController/Store", "click Panel/StoreController/UpdateContent/0/Buy")]
+    [InlineData(2999, "click Panel/MainController/Char", "click Panel/CharController/RoleContent/Cloth2", "click Panel/CharController/RoleContent/Selection")]
+    [InlineData(1999, "click Panel/MainController/Char", "click Panel/CharController/EquipTab", "click Panel/CharController/EquipContent/GridEquip/3", "click Panel/CharController/EquipContent/Selection")]
+    [InlineData(999, "click Panel/MainController/Store", "click Panel/StoreController/LotteryTab", "click Panel/StoreController/LotteryContent/Spin")]
+    public void TooFewCoinsShowPopup1AndChargeNothing(int coins, params string[] commands)
+    {
+        TestGame.Start();
+        PlayerMyself.GetMe().EarnMoney(coins);
+        string screen = TestGame.Do(commands);
+        Assert.Contains(PopupTitle(1), screen);
+        Assert.Equal(coins, PlayerMyself.GetMe().Money);
+    }
+
+    [Fact]
+    public void PurchasesAndLevelsAreKeptAcrossAReload()
+    {
+        string folder = TestGame.NewDataFolder();
+        TestGame.Start(folder);
+        PlayerMyself.GetMe().EarnMoney(4000);
+        TestGame.Do("click Panel/MainController/Store", "click Panel/StoreController/UpdateContent/0/Buy",
+            "click Panel/StoreController/Return", "click Panel/MainController/Char",
+            "click Panel/CharController/RoleContent/Cloth2", "click Panel/CharController/RoleContent/Selection");
+        Assert.Equal(500, PlayerMyself.GetMe().Money);
+
+        TestGame.Start();
+        Assert.Equal(0, PlayerMyself.GetMe().Money);
+        Assert.Equal(0, PlayerMyself.GetMe().NitrogenLevel);
+        Assert.False(PlayerMyself.GetMe().IsClothOwner(1, 1));
+
+        TestGame.Start(folder);
+        Assert.Equal(500, PlayerMyself.GetMe().Money);
+        Assert.Equal(1, PlayerMyself.GetMe().NitrogenLevel);
+        Assert.True(PlayerMyself.GetMe().IsClothOwner(1, 1));
+        Assert.Equal(1, PlayerMyself.GetMe().currentClothID);
+    }
+
+    /// <summary>Ends a run of that distance on the result window; gives the records after.</summary>
+    static int[] Result(int distance)
+    {
+        MainLogic logic = GameObject.Find("MainLogic").GetComponent<MainLogic>();
+        logic.OpenMainWindow();
+        Engine.Run(1f);
+        logic.DestoryWindow(MainLogic.RESULT_CONTROLLER);
+        PlayerCore.RunningDistance = distance;
+        logic.OpenResultWindow();
+        Engine.Run(1f);
+        return PlayerMyself.GetMe().RecordArray;
+    }
+
+    [Fact]
+    public void ARunsDistanceGoesIntoTheSixRecordsHighestFirst()
+    {
+        TestGame.Start();
+        Assert.Equal(new[] { 5, 0, 0, 0, 0, 0 }, Result(5));
+        PlayerMyself.GetMe().RecordArray = new[] { 9, 7, 5, 3, 2, 1 };
+        Assert.Equal(new[] { 9, 7, 6, 5, 3, 2 }, Result(6));
+        Assert.Equal(new[] { 9, 7, 6, 5, 3, 2 }, Result(1));
+    }
+
+    [Fact]
+    public void GetNowTimeGivesTheServersClockOrFails()
+    {
+        // A server of its own on a free port, its clock three days ahead, named by the setting.
+        TcpListener listener = TimeServer.Program.Start(0, 3);
+        Task.Run(() => TimeServer.Program.Serve(listener));
+        string setting = Path.Combine(Engine.ResourcesFolder, "Settings", "TimeServer.txt");
+        string shipped = File.ReadAllText(setting);
+        try
+        {
+            File.WriteAllText(setting, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/\n");
+            TestGame.Start();
+            DateTime? time = null;
+            bool failed = false;
+            GameManager.Instance.GetNowTime(t => time = t, () => failed = true);
+            Engine.Run(1f);
+            Assert.False(failed);
+            Assert.InRange(time.Value, DateTime.UtcNow.AddDays(3).AddMinutes(-1), DateTime.UtcNow.AddDays(3).AddMinutes(1));
+
+            listener.Stop();
+            time = null;
+            GameManager.Instance.GetNowTime(t => time = t, () => failed = true);
+            Engine.Run(1f);
+            Assert.True(failed);
+            Assert.Null(time);
+        }
+        finally
+        {
+            listener.Stop();
+            File.WriteAllText(setting, shipped);
+        }
+    }
+
+    [Fact]
+    public void EscapeGoesBackOneWindowAndAsksToQuitOnTheMain()
+    {
+        TestGame.Start();
+        Assert.Contains(PopupTitle(10), TestGame.Do("key escape"));
+        TestGame.Do("click SelectTips/No");
+
+        string screen = TestGame.Do("click Panel/MainController/Char", "click Panel/CharController/AddMoney", "key escape");
+        Assert.Contains("Panel/CharController/", screen);
+        Assert.DoesNotContain("Panel/StoreController/", screen);
+
+        Assert.Contains(PopupTitle(10), TestGame.Do("click Panel/CharController/Return", "key escape"));
+    }
+}

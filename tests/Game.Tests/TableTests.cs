@@ -1,0 +1,52 @@
+// The table rules TableManager and the Tab_ classes rest on.
+using System;
+using System.Collections;
+using System.IO;
+using JaldeLio.Table;
+using UnityEngine;
+using Xunit;
+
+public class TableTests
+{
+    /// <summary>Reads text as a SignConfig file through ReaderPList; the file is removed after.</summary>
+    static bool Read(string text, Hashtable table)
+    {
+        string name = "TableTest" + Guid.NewGuid().ToString("N");
+        string file = Path.Combine(Engine.ResourcesFolder, name + ".txt");
+        File.WriteAllText(file, text);
+        try
+        {
+            return TableManager.ReaderPList(name + ".txt", new Tab_SignConfig().SerializableTable, table);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    [Theory]
+    [InlineData("1\t100\n\n\n2\t200\n", true, new[] { 1, 2 })]
+    [InlineData("1\t100\n\t200\n3\t300\n", false, new[] { 1 })]
+    public void BlankLinesAreSkippedAndARowWithoutKeyStopsTheRead(string text, bool result, int[] keys)
+    {
+        Hashtable table = new Hashtable();
+        Assert.Equal(result, Read(text, table));
+        Assert.Equal(keys.Length, table.Count);
+        foreach (int key in keys) Assert.IsType<Tab_SignConfig>(table[key]);
+    }
+
+    [Theory]
+    [InlineData("1\t100\t5\n", typeof(TableException))]
+    [InlineData("1\t100\n1\t200\n", typeof(ArgumentException))]
+    public void AWrongColumnCountOrARepeatedKeyThrows(string text, Type exception)
+    {
+        Assert.Throws(exception, () => Read(text, new Hashtable()));
+    }
+
+    [Fact]
+    public void ALookupOfAMissingIdGivesNull()
+    {
+        Assert.NotNull(TableManager.GetSignConfigByID(1));
+        Assert.Null(TableManager.GetSignConfigByID(6));
+    }
+}
