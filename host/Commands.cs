@@ -93,9 +93,16 @@ public static class Commands
 
     static void Tap(string name)
     {
-        GameObject target = GameObject.Find(name);
-        if (target == null) throw new ArgumentException("no scene object " + name);
-        Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
+        // Of the objects of that name, the nearest one in front of the camera.
+        Vector3 point = Vector3.zero;
+        bool found = false;
+        foreach (Transform candidate in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            if (candidate.name != name || !candidate.gameObject.activeInHierarchy) continue;
+            Vector3 at = Camera.main.WorldToScreenPoint(candidate.position);
+            if (at.z > 0 && (!found || at.z < point.z)) { point = at; found = true; }
+        }
+        if (!found) throw new ArgumentException("no scene object " + name + " in sight");
         Engine.SetMousePosition(point);
         UICamera.lastTouchPosition = new Vector2(point.x, point.y);
         TouchArea().SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

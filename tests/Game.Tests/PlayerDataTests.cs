@@ -2,9 +2,6 @@
 // server time and the window history.
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using JaldeLio.Table;
 using UnityEngine;
 using Xunit;
@@ -80,14 +77,8 @@ public class PlayerDataTests
     [Fact]
     public void GetNowTimeGivesTheServersClockOrFails()
     {
-        // A server of its own on a free port, its clock three days ahead, named by the setting.
-        TcpListener listener = TimeServer.Program.Start(0, 3);
-        Task.Run(() => TimeServer.Program.Serve(listener));
-        string setting = Path.Combine(Engine.ResourcesFolder, "Settings", "TimeServer.txt");
-        string shipped = File.ReadAllText(setting);
-        try
+        using (TestTimeServer server = new TestTimeServer(3))
         {
-            File.WriteAllText(setting, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/\n");
             TestGame.Start();
             DateTime? time = null;
             bool failed = false;
@@ -96,17 +87,12 @@ public class PlayerDataTests
             Assert.False(failed);
             Assert.InRange(time.Value, DateTime.UtcNow.AddDays(3).AddMinutes(-1), DateTime.UtcNow.AddDays(3).AddMinutes(1));
 
-            listener.Stop();
+            server.Stop();
             time = null;
             GameManager.Instance.GetNowTime(t => time = t, () => failed = true);
             Engine.Run(1f);
             Assert.True(failed);
             Assert.Null(time);
-        }
-        finally
-        {
-            listener.Stop();
-            File.WriteAllText(setting, shipped);
         }
     }
 

@@ -3,7 +3,10 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -16,7 +19,9 @@ public static class TestGame
         Engine.Reset();
         Engine.DataFolder = dataFolder ?? NewDataFolder();
         InAppBilling.Billing.TestAnswerPaid(false);
-        // The tables are static and loaded once a process; a new start reads them again.
+        // The tables and the player object are static, made once a process; a new start makes
+        // them again.
+        typeof(PlayerMyself).GetField("m_me", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (FieldInfo table in typeof(JaldeLio.Table.TableManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
         {
             if (table.FieldType == typeof(Hashtable)) ((Hashtable)table.GetValue(null)).Clear();
@@ -38,5 +43,36 @@ public static class TestGame
     {
         foreach (string command in commands) Commands.Execute(command);
         return ScreenPrinter.Print();
+    }
+}
+
+/// <summary>
+/// A time server of the test's own on a free port, its clock days ahead (silent: it takes calls
+/// and never answers), named by the game's setting until it is disposed; the game reads the
+/// setting when it starts.
+/// </summary>
+public sealed class TestTimeServer : IDisposable
+{
+    static readonly string Setting = Path.Combine(Engine.ResourcesFolder, "Settings", "TimeServer.txt");
+    readonly string shipped = File.ReadAllText(Setting);
+    readonly TcpListener listener;
+
+    public TestTimeServer(int days, bool silent = false)
+    {
+        listener = TimeServer.Program.Start(0, days);
+        if (!silent) Task.Run(() => TimeServer.Program.Serve(listener));
+        File.WriteAllText(Setting, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/\n");
+    }
+
+    /// <summary>Stops answering; the setting still names it, so the game finds nobody there.</summary>
+    public void Stop()
+    {
+        listener.Stop();
+    }
+
+    public void Dispose()
+    {
+        listener.Stop();
+        File.WriteAllText(Setting, shipped);
     }
 }
