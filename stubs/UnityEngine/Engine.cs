@@ -287,9 +287,11 @@ namespace UnityEngine
             GameObject src = comp != null ? comp.m_gameObject : original as GameObject;
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             if (src == null) return original.CloneAsset();
+            // The scripts instantiate prefabs only: each copy is built anew from the prefab's file.
+            if (src.m_prefab == null) throw new NotSupportedException("Instantiate of a scene object");
             GameObject copy;
             s_suspend++;
-            try { copy = src.m_prefab != null ? PrefabLoader.Build(src.m_prefab, false) : Cloner.CloneTree(src); }
+            try { copy = PrefabLoader.Build(src.m_prefab, false); }
             finally { s_suspend--; }
             copy.name = src.name + "(Clone)";
             if (position.HasValue) copy.transform.position = position.Value;
