@@ -81,9 +81,6 @@ namespace UnityEngine
             return state;
         }
 
-        public void Stop() { m_Queued.Clear(); foreach (AnimationState s in m_States) Stop(s); }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) Stop(s); }
-
         static void Start(AnimationState s)
         {
             s.enabled = true;

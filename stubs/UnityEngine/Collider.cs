@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Collider, BoxCollider, SphereCollider, CapsuleCollider, CharacterController, Rigidbody.
+// Stand-in for the Unity engine: Collider, BoxCollider, CharacterController, Rigidbody.
 // Every collider is the world-space axis-aligned box around its local shape; nothing is drawn or solved.
 using System.Collections.Generic;
 
@@ -53,29 +53,6 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
 
         internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = size; }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-
-        internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = Vector3.one * (2f * radius); }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
-
-        internal override void LocalBox(out Vector3 c, out Vector3 s)
-        {
-            c = center;
-            s = Vector3.one * (2f * radius);
-            s[direction] = Mathf.Max(height, 2f * radius);
-        }
     }
 
     /// <summary>An upright capsule: its box turns with no rotation, only moves and scales with the transform.</summary>

@@ -8,7 +8,6 @@ namespace UnityEngine
         internal bool m_awoken, m_live, m_started;
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-        public void CancelInvoke() { Engine.s_invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { Engine.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
@@ -21,10 +20,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in Engine.s_coroutines) if (c.owner == this && c.methodName == methodName) c.done = true;
-        }
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.s_coroutines) if (c.owner == this) c.done = true;
         }
     }
 }

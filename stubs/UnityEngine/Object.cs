@@ -61,10 +61,6 @@ namespace UnityEngine
         {
             return Engine.Instantiate(original, null, null);
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Instantiate(original, position, rotation);
-        }
 
         public static Object FindObjectOfType(Type type)
         {

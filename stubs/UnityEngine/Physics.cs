@@ -219,10 +219,5 @@ namespace UnityEngine
             int index = System.Array.IndexOf(Names, layerName);
             return index < 32 ? index : -1;
         }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < Names.Length ? Names[layer] : "";
-        }
     }
 }

@@ -8,23 +8,5 @@ namespace UnityEngine
         public static float value { get { return s_rng.Next(0, 0x1000001) / (float)0x1000000; } }
         public static int Range(int min, int max) { return max > min ? s_rng.Next(min, max) : min; }
         public static float Range(float min, float max) { return min + value * (max - min); }
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 v;
-                do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-                return v;
-            }
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                Vector2 v;
-                do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-                return v;
-            }
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Renderer, MeshRenderer, SkinnedMeshRenderer, LineRenderer, ParticleSystem, Light.
+// Stand-in for the Unity engine: Renderer, MeshRenderer, SkinnedMeshRenderer, LineRenderer, ParticleSystem.
 // They keep their state and draw nothing.
 namespace UnityEngine
 {
@@ -64,6 +64,4 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
-
-    public class Light : Behaviour { }
 }

@@ -2,7 +2,7 @@
 // figures are plain defaults that a test or the host may set (SystemInfo's setters are not Unity's).
 namespace UnityEngine
 {
-    public enum AnisotropicFiltering { Disable = 0, Enable = 1, ForceEnable = 2 }
+    public enum AnisotropicFiltering { Disable = 0, Enable = 1 }
 
     public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
 
@@ -25,5 +25,5 @@ namespace UnityEngine
         public static int systemMemorySize { get; set; } = 1024;
     }
 
-    public enum NPOTSupport { None = 0, Restricted = 1, Full = 2 }
+    public enum NPOTSupport { None = 0, Full = 2 }
 }

@@ -55,7 +55,6 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone { get { return m_task.IsCompleted; } }
         public string error { get { return isDone ? m_error : null; } }
-        public string text { get { return isDone ? m_text : ""; } }
         public Dictionary<string, string> responseHeaders
         {
             get { lock (m_headers) return isDone ? new Dictionary<string, string>(m_headers) : new Dictionary<string, string>(); }
