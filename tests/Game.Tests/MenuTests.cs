@@ -14,24 +14,10 @@ using Xunit;
 
 public class MenuTests
 {
-    /// <summary>The screen line of the label at path with that text, and the text of such a line.</summary>
-    static string Line(string path, string text)
-    {
-        return path + "  \"" + text + "\"";
-    }
-
+    /// <summary>The text of the label line at path on the screen.</summary>
     static string Label(string screen, string path)
     {
         return Regex.Match(screen, "(?m)^" + Regex.Escape(path) + "  \"(.*)\"").Groups[1].Value;
-    }
-
-    /// <summary>The screen lines of a popup of that PopupConfig id: its title (the waiting popup has
-    /// none) and its text.</summary>
-    static string Popup(string kind, int id, params object[] args)
-    {
-        Tab_PopupConfig popup = TableManager.GetPopupConfigByID(id);
-        string text = Line(kind + "/Context", string.Format(LanguageManager.GetWords(popup.DisId), args));
-        return kind == "WaitingTips" ? text : Line(kind + "/Title", LanguageManager.GetWords(popup.TitleId)) + Environment.NewLine + text;
     }
 
     /// <summary>Runs the commands; gives the game's log the host printed meanwhile.</summary>
@@ -96,7 +82,7 @@ public class MenuTests
             Assert.Contains("Panel/CharController/", TestGame.Do("click Panel/StoreController/Return"));
             Assert.Contains("Panel/MainController/", TestGame.Do("click Panel/CharController/Return", "click Panel/MainController/Setting", "key escape"));
 
-            Assert.Contains(Popup("SelectTips", 10), TestGame.Do("key escape"));
+            Assert.Contains(TestGame.Popup("SelectTips", 10), TestGame.Do("key escape"));
             Assert.False(Engine.QuitRequested);
             TestGame.Do("click SelectTips/Yes");
             Assert.True(Engine.QuitRequested);
@@ -158,13 +144,13 @@ public class MenuTests
         string window = SignIn(folder, 0);
         for (int day = 1; day <= 5; day++)
         {
-            Assert.Contains(Line(sign + day + "/Day", day.ToString()), window);
-            Assert.Contains(Line(sign + day + "/CoinNumber", TableManager.GetSignConfigByID(day).Reward.ToString()), window);
+            Assert.Contains(TestGame.Line(sign + day + "/Day", day.ToString()), window);
+            Assert.Contains(TestGame.Line(sign + day + "/CoinNumber", TableManager.GetSignConfigByID(day).Reward.ToString()), window);
         }
         Assert.Contains(sign + "1/State  sprite=weilingqu", window);
         window = TestGame.Do("click " + sign + "1", "click " + sign + "1");
         Assert.Contains(sign + "1/State  sprite=yilingqu", window);
-        Assert.Contains(Line("Panel/SignController/PlayerCoin", "100"), window);
+        Assert.Contains(TestGame.Line("Panel/SignController/PlayerCoin", "100"), window);
 
         SignIn(folder, 1);
         window = TestGame.Do("click " + sign + "2");
@@ -189,7 +175,7 @@ public class MenuTests
         string role = "Panel/CharController/RoleContent/", equip = "Panel/CharController/EquipContent/";
         string window = TestGame.Do("click Panel/MainController/Char");
         Assert.Contains(role + "GridRole/" + (TableManager.GetRoleConfig().Count - 1) + "/RoleIcon  texture=Role", window);
-        Assert.Contains(Line(role + "RoleName", "Recruit"), window);
+        Assert.Contains(TestGame.Line(role + "RoleName", "Recruit"), window);
 
         // A cloth for real money goes to billing, which answers unpaid.
         string log = Log("click " + role + "Cloth3", "click " + role + "Selection");
@@ -199,22 +185,22 @@ public class MenuTests
 
         // A cloth dearer than the coins: popup 1, whose Yes opens the coin tab.
         window = TestGame.Do("click " + role + "Cloth2", "click " + role + "Selection");
-        Assert.Contains(Line(role + "Selection/Label", "3000"), window);
-        Assert.Contains(Popup("SelectTips", 1), window);
+        Assert.Contains(TestGame.Line(role + "Selection/Label", "3000"), window);
+        Assert.Contains(TestGame.Popup("SelectTips", 1), window);
         Assert.Contains("Panel/StoreController/CoinTab  [x]", TestGame.Do("click SelectTips/Yes"));
 
         PlayerMyself.GetMe().EarnMoney(2500);
         window = TestGame.Do("click Panel/StoreController/Return", "click Panel/CharController/EquipTab", "click " + equip + "GridEquip/3");
-        Assert.Contains(Line(equip + "EquipName", "Steel Blade"), window);
-        Assert.Contains(Line(equip + "Description", "A titan kill pays 20 coins."), window);
+        Assert.Contains(TestGame.Line(equip + "EquipName", "Steel Blade"), window);
+        Assert.Contains(TestGame.Line(equip + "Description", "A titan kill pays 20 coins."), window);
         Assert.Contains("StarList/Star0", window);
         Assert.DoesNotContain("StarList/Star1", window);
-        Assert.Contains(Line(equip + "Selection/Label", "2000"), window);
+        Assert.Contains(TestGame.Line(equip + "Selection/Label", "2000"), window);
         window = TestGame.Do("click " + equip + "Selection");
         Assert.Equal(500, PlayerMyself.GetMe().Money);
         Assert.Equal(2, PlayerMyself.GetMe().currentEquipID);
         Assert.Contains(equip + "GridEquip/3/Payed", window);
-        Assert.Contains(Line(equip + "Selection/Label", "已 选"), window);
+        Assert.Contains(TestGame.Line(equip + "Selection/Label", "已 选"), window);
 
         Transform preview = GameObject.FindGameObjectWithTag("UIRoot").transform.Find("Panel/CharController/Role");
         float turn = preview.localEulerAngles.y;
@@ -222,8 +208,8 @@ public class MenuTests
         Assert.Equal(Mathf.Repeat(turn - 50, 360), preview.localEulerAngles.y, 2);
 
         window = TestGame.Do("click Panel/CharController/RankTab");
-        Assert.Contains(Line("Panel/CharController/RankContent/Rank1/Label", "900M"), window);
-        Assert.Contains(Line("Panel/CharController/RankContent/Rank2/Label", "40M"), window);
+        Assert.Contains(TestGame.Line("Panel/CharController/RankContent/Rank1/Label", "900M"), window);
+        Assert.Contains(TestGame.Line("Panel/CharController/RankContent/Rank2/Label", "40M"), window);
     }
 
     [Fact]
@@ -234,14 +220,14 @@ public class MenuTests
         string item = "Panel/StoreController/UpdateContent/0/";
         string window = TestGame.Do("click Panel/MainController/Store");
         Assert.Contains(item + "Progress Bar  slider=0.00", window);
-        Assert.Contains(Line(item + "Buy/cost", "500"), window);
+        Assert.Contains(TestGame.Line(item + "Buy/cost", "500"), window);
         window = TestGame.Do("click " + item + "Buy");
         Assert.Contains(item + "Progress Bar  slider=0.20", window);
-        Assert.Contains(Line(item + "Buy/cost", "1000"), window);
+        Assert.Contains(TestGame.Line(item + "Buy/cost", "1000"), window);
         Assert.Equal(19500, PlayerMyself.GetMe().Money);
         window = TestGame.Do(Enumerable.Repeat("click " + item + "Buy", 5).ToArray());
         Assert.Contains(item + "Progress Bar  slider=1.00", window);
-        Assert.Contains(Line(item + "Buy/cost", "MAX"), window);
+        Assert.Contains(TestGame.Line(item + "Buy/cost", "MAX"), window);
         Assert.Equal(4500, PlayerMyself.GetMe().Money);
 
         string log = Log("click Panel/StoreController/CoinTab", "click Panel/StoreController/CoinContent/PayTable/8001");
@@ -250,10 +236,10 @@ public class MenuTests
         Assert.Equal(4500, PlayerMyself.GetMe().Money);
 
         string bet = "Panel/StoreController/LotteryContent/BetNum";
-        Assert.Contains(Line(bet, "1000"), TestGame.Do("click Panel/StoreController/LotteryTab"));
-        Assert.Contains(Line(bet, "1200"), TestGame.Do("click BetMore", "click BetMore"));
-        Assert.Contains(Line(bet, "1000"), TestGame.Do("click BetLess", "click BetLess", "click BetLess"));
-        Assert.Contains(Line(bet, "1100"), TestGame.Do("click BetMore"));
+        Assert.Contains(TestGame.Line(bet, "1000"), TestGame.Do("click Panel/StoreController/LotteryTab"));
+        Assert.Contains(TestGame.Line(bet, "1200"), TestGame.Do("click BetMore", "click BetMore"));
+        Assert.Contains(TestGame.Line(bet, "1000"), TestGame.Do("click BetLess", "click BetLess", "click BetLess"));
+        Assert.Contains(TestGame.Line(bet, "1100"), TestGame.Do("click BetMore"));
         TestGame.Do("click Spin");
         Assert.Equal(3400, PlayerMyself.GetMe().Money);
         // A "spin again" result spins once more for the same bet; the last result pays.
@@ -277,17 +263,17 @@ public class MenuTests
         Tab_GiftConfig gift = TableManager.GetGiftConfigByID(PlayerMyself.GetMe().LastGiftID);
         Tab_EquipConfig equip = TableManager.GetEquipConfigByID(gift.EquipID);
         string window = TestGame.Do("click Panel/MainController/" + (gift.DisType == (int)GiftType.ACTIVITY_GIFT ? "ActivityGift" : "LimitGift"));
-        Assert.Contains(Line("Panel/GiftController/CharName", LanguageManager.GetWords(TableManager.GetRoleConfigByID(gift.CharID).NameId)
+        Assert.Contains(TestGame.Line("Panel/GiftController/CharName", LanguageManager.GetWords(TableManager.GetRoleConfigByID(gift.CharID).NameId)
             + "-" + LanguageManager.GetWords(TableManager.GetClothesConfigByID(gift.ClothID).NameId)), window);
         Assert.Contains("Panel/GiftController/CharIcon  texture=" + gift.ClothPic, window);
         Assert.Contains("Panel/GiftController/EquipIcon  texture=" + equip.Icon2d, window);
-        Assert.Contains(Line("Panel/GiftController/EquipName", LanguageManager.GetWords(equip.NameId)), window);
-        Assert.Contains(Line("Panel/GiftController/CoinName", gift.CoinNum.ToString()), window);
+        Assert.Contains(TestGame.Line("Panel/GiftController/EquipName", LanguageManager.GetWords(equip.NameId)), window);
+        Assert.Contains(TestGame.Line("Panel/GiftController/CoinName", gift.CoinNum.ToString()), window);
         Assert.Contains("[ee0000]" + gift.WealthTip + "[-]", Label(window, "Panel/GiftController/WealthTip"));
 
         PlayerMyself.GetMe().BuyEquip(gift.EquipID);
         window = TestGame.Do("click Panel/GiftController/Buy");
-        Assert.Contains(Popup("SelectTips", 2, "：[ee0000]" + LanguageManager.GetWords(equip.NameId) + "[-]", ""), window);
+        Assert.Contains(TestGame.Popup("SelectTips", 2, "：[ee0000]" + LanguageManager.GetWords(equip.NameId) + "[-]", ""), window);
         string log = Log("click SelectTips/Yes");
         Assert.Contains("MakePurchase goods:8009 type:GIFT data:" + PlayerMyself.GetMe().LastGiftID, log);
         Assert.Contains("not paid", log);
@@ -322,9 +308,9 @@ public class MenuTests
         using (new TestTimeServer(0, true))
         {
             TestGame.Start();
-            Assert.Contains(Popup("WaitingTips", 8), TestGame.Do("click Panel/MainController/Sign"));
+            Assert.Contains(TestGame.Popup("WaitingTips", 8), TestGame.Do("click Panel/MainController/Sign"));
             string screen = TestGame.Do("wait 20");
-            Assert.Contains(Popup("ComfirmTips", 9), screen);
+            Assert.Contains(TestGame.Popup("ComfirmTips", 9), screen);
             Assert.DoesNotContain("WaitingTips", screen);
             Assert.DoesNotContain("ComfirmTips", TestGame.Do("click ComfirmTips/Yes"));
         }
@@ -334,7 +320,7 @@ public class MenuTests
         {
             server.Stop();
             TestGame.Start();
-            Assert.Contains(Popup("CancelTips", 7), TestGame.Do("click Panel/MainController/Sign"));
+            Assert.Contains(TestGame.Popup("CancelTips", 7), TestGame.Do("click Panel/MainController/Sign"));
             menu = TestGame.Do("click CancelTips/No");
         }
         Assert.DoesNotContain("CancelTips", menu);

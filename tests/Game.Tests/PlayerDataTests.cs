@@ -8,12 +8,6 @@ using Xunit;
 
 public class PlayerDataTests
 {
-    /// <summary>The title line a popup of that PopupConfig id shows.</summary>
-    static string PopupTitle(int id)
-    {
-        return "/Title  \"" + Game.BaseModule.LanguageManager.GetWords(TableManager.GetPopupConfigByID(id).TitleId) + "\"";
-    }
-
     [Theory]
     [InlineData(499, "click Panel/MainController/Store", "click Panel/StoreController/UpdateContent/0/Buy")]
     [InlineData(2999, "click Panel/MainController/Char", "click Panel/CharController/RoleContent/Cloth2", "click Panel/CharController/RoleContent/Selection")]
@@ -24,7 +18,7 @@ public class PlayerDataTests
         TestGame.Start();
         PlayerMyself.GetMe().EarnMoney(coins);
         string screen = TestGame.Do(commands);
-        Assert.Contains(PopupTitle(1), screen);
+        Assert.Contains(TestGame.Popup("SelectTips", 1), screen);
         Assert.Equal(coins, PlayerMyself.GetMe().Money);
     }
 
@@ -100,13 +94,13 @@ public class PlayerDataTests
     public void EscapeGoesBackOneWindowAndAsksToQuitOnTheMain()
     {
         TestGame.Start();
-        Assert.Contains(PopupTitle(10), TestGame.Do("key escape"));
+        Assert.Contains(TestGame.Popup("SelectTips", 10), TestGame.Do("key escape"));
         TestGame.Do("click SelectTips/No");
 
         string screen = TestGame.Do("click Panel/MainController/Char", "click Panel/CharController/AddMoney", "key escape");
         Assert.Contains("Panel/CharController/", screen);
         Assert.DoesNotContain("Panel/StoreController/", screen);
 
-        Assert.Contains(PopupTitle(10), TestGame.Do("click Panel/CharController/Return", "key escape"));
+        Assert.Contains(TestGame.Popup("SelectTips", 10), TestGame.Do("click Panel/CharController/Return", "key escape"));
     }
 }

@@ -44,6 +44,21 @@ public static class TestGame
         foreach (string command in commands) Commands.Execute(command);
         return ScreenPrinter.Print();
     }
+
+    /// <summary>The screen line of the label at path with that text.</summary>
+    public static string Line(string path, string text)
+    {
+        return path + "  \"" + text + "\"";
+    }
+
+    /// <summary>The screen lines of a popup of that PopupConfig id: its title (the waiting popup has
+    /// none) and its text.</summary>
+    public static string Popup(string kind, int id, params object[] args)
+    {
+        JaldeLio.Table.Tab_PopupConfig popup = JaldeLio.Table.TableManager.GetPopupConfigByID(id);
+        string text = Line(kind + "/Context", string.Format(Game.BaseModule.LanguageManager.GetWords(popup.DisId), args));
+        return kind == "WaitingTips" ? text : Line(kind + "/Title", Game.BaseModule.LanguageManager.GetWords(popup.TitleId)) + Environment.NewLine + text;
+    }
 }
 
 /// <summary>
