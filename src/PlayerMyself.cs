@@ -170,22 +170,22 @@ public class PlayerMyself
     #region 道具升级
     public int Magnetlevel
     {
-        get { return PlayerPrefs.GetInt(Utils.MagnetKey, 0); }
+        get { return GetUserUpdateItemLevel(MagnetItemID); }
     }
 
     public int UndeadLevel
     {
-        get { return PlayerPrefs.GetInt(Utils.UndeadKey, 0); }
+        get { return GetUserUpdateItemLevel(UndeadItemID); }
     }
 
     public int DoubleLevel
     {
-        get { return PlayerPrefs.GetInt(Utils.DoubleKey, 0); }
+        get { return GetUserUpdateItemLevel(DoubleItemID); }
     }
 
     public int NitrogenLevel
     {
-        get { return PlayerPrefs.GetInt(Utils.NitrogenKey, 0); }
+        get { return GetUserUpdateItemLevel(NitrogenItemID); }
     }
 
     /// <summary>
