@@ -289,9 +289,11 @@ public class CharController: BaseController<MainLogic>
                 Role.transform.FindChild("ailun/" + currentRole.extra_wearing).gameObject.SetActive(true);
             }
             int count = currentRole.clothList.Count;
-            // Only 1 to 3 cloth options are supported, matching three checkboxes. Checkboxes
-            // hidden for a role with fewer cloths are not re-shown here when a role with more
-            // cloths is picked.
+            // Only 1 to 3 cloth options are supported, matching three checkboxes.
+            foreach (GameObject obj in ClothCheckBoxGroup)
+            {
+                obj.SetActive(true);
+            }
             switch (count)
             {
                 case 1:

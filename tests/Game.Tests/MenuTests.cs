@@ -176,6 +176,9 @@ public class MenuTests
         string window = TestGame.Do("click Panel/MainController/Char");
         Assert.Contains(role + "GridRole/" + (TableManager.GetRoleConfig().Count - 1) + "/RoleIcon  texture=Role", window);
         Assert.Contains(TestGame.Line(role + "RoleName", "Recruit"), window);
+        // Role2 has two cloths and hides the third toggle; Role1 shows it again.
+        Assert.DoesNotContain(role + "Cloth3", TestGame.Do("click " + role + "GridRole/0"));
+        Assert.Contains(role + "Cloth3", TestGame.Do("click " + role + "GridRole/1"));
 
         // A cloth for real money goes to billing, which answers unpaid.
         string log = Log("click " + role + "Cloth3", "click " + role + "Selection");
