@@ -354,7 +354,8 @@ public class PlayerCore : MonoBehaviour
         }
         else
         {
-
+            // In guide mode the player breaks free at once, as a paid catch does.
+            Raid();
         }    
     }
 
