@@ -93,13 +93,14 @@ public static class Commands
 
     static void Tap(string name)
     {
-        // Of the objects of that name, the nearest one in front of the camera.
+        // Of the objects of that name, the nearest one in front of the camera; a player taps the
+        // middle of what it shows, its collider's box where it has one.
         Vector3 point = Vector3.zero;
         bool found = false;
         foreach (Transform candidate in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
         {
             if (candidate.name != name || !candidate.gameObject.activeInHierarchy) continue;
-            Vector3 at = Camera.main.WorldToScreenPoint(candidate.position);
+            Vector3 at = Camera.main.WorldToScreenPoint(candidate.collider != null ? candidate.collider.bounds.center : candidate.position);
             if (at.z > 0 && (!found || at.z < point.z)) { point = at; found = true; }
         }
         if (!found) throw new ArgumentException("no scene object " + name + " in sight");
