@@ -10,11 +10,12 @@ namespace UnityEngine
     /// <c>param.RunSpeed=0</c> a float parameter and its default (<c>true</c>/<c>false</c> makes a bool);
     /// <c>trigger.Run=RunSpeed:1;Jump:false</c> the parameters SetTrigger("Run") sets;
     /// <c>event.Run=0.5:OnRunStart;1:OnRunEnd</c> messages sent to the object that long (scaled time, times speed) after SetTrigger("Run");
-    /// <c>loop.OnFootstep=0.4:RunSpeed</c> message OnFootstep every 0.4 s while parameter RunSpeed is above 0 or true.
+    /// <c>loop.OnFootstep=0.4:RunSpeed</c> message OnFootstep every 0.4 s while parameter RunSpeed is above 0 or true;
+    /// <c>loop.OnFootstep=0.4:RunSpeed:0.2</c> starts it 0.2 s into its period, as a clip's event later in the clip.
     /// </summary>
     public class Animator : Behaviour, IPrefabConfigurable
     {
-        class Loop { public string message, param; public float period, elapsed; }
+        class Loop { public string message, param; public float period, offset, elapsed; }
         class Pending { public string trigger, message; public float due; }
 
         internal static readonly List<Animator> all = new List<Animator>();
@@ -24,9 +25,6 @@ namespace UnityEngine
         readonly Dictionary<string, string> m_TriggerEvents = new Dictionary<string, string>();
         readonly List<Loop> m_Loops = new List<Loop>();
         readonly List<Pending> m_Pending = new List<Pending>();
-        readonly Vector3[] m_IKPosition = new Vector3[4];
-        readonly Quaternion[] m_IKRotation = new Quaternion[4];
-        readonly float[] m_IKPositionWeight = new float[4], m_IKRotationWeight = new float[4];
 
         public Animator() { all.Add(this); }
 
@@ -59,11 +57,11 @@ namespace UnityEngine
             }
         }
 
-        // Without an avatar there is no body to move or bend: the goals are kept as given.
-        public void SetIKPosition(AvatarIKGoal goal, Vector3 position) { m_IKPosition[(int)goal] = position; }
-        public void SetIKRotation(AvatarIKGoal goal, Quaternion rotation) { m_IKRotation[(int)goal] = rotation; }
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { m_IKPositionWeight[(int)goal] = value; }
-        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { m_IKRotationWeight[(int)goal] = value; }
+        // Without an avatar there is no body to move or bend: the goals go nowhere.
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 position) { }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion rotation) { }
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
         public void MatchTarget(Vector3 matchPosition, Quaternion matchRotation, AvatarTarget targetBodyPart, MatchTargetWeightMask weightMask, float startNormalizedTime, float targetNormalizedTime) { }
 
         void SetParam(string name, string value)
@@ -84,7 +82,9 @@ namespace UnityEngine
                 case "event": m_TriggerEvents[name] = value; return true;
                 case "loop":
                     string[] pp = value.Split(':');
-                    m_Loops.Add(new Loop { message = name, period = ParseFloat(pp[0]), param = pp.Length > 1 ? pp[1].Trim() : "" });
+                    Loop loop = new Loop { message = name, period = ParseFloat(pp[0]), param = pp.Length > 1 ? pp[1].Trim() : "", offset = pp.Length > 2 ? ParseFloat(pp[2]) : 0f };
+                    loop.elapsed = loop.offset;
+                    m_Loops.Add(loop);
                     return true;
             }
             return false;
@@ -114,7 +114,7 @@ namespace UnityEngine
             }
             foreach (Loop loop in m_Loops)
             {
-                if (GetFloat(loop.param) <= 0f && !GetBool(loop.param)) { loop.elapsed = 0f; continue; }
+                if (GetFloat(loop.param) <= 0f && !GetBool(loop.param)) { loop.elapsed = loop.offset; continue; }
                 loop.elapsed += dt;
                 while (loop.period > 0f && loop.elapsed >= loop.period && this != null)
                 {
@@ -128,9 +128,9 @@ namespace UnityEngine
         }
     }
 
-    public enum AvatarIKGoal { LeftFoot = 0, LeftHand = 2, RightHand = 3 }
+    public enum AvatarIKGoal { LeftHand = 2, RightHand = 3 }
 
-    public enum AvatarTarget { Root = 0, LeftHand = 4, RightHand = 5 }
+    public enum AvatarTarget { LeftHand = 4, RightHand = 5 }
 
     public struct MatchTargetWeightMask
     {

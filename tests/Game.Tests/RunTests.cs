@@ -175,6 +175,14 @@ public class RunTests
         {
             string hint = "GuidePlayer/Hint  \"" + Game.BaseModule.LanguageManager.GetWords(TableManager.GetGuideInfoConfigByID(id).DisId) + "\"";
             Assert.Contains(hint, WaitFor("GuidePlayer", 20));
+            if (id == 5)
+            {
+                // No answer: the hand catches the runner, who is let go at once and runs on.
+                TestGame.Do("wait 7");
+                float caught = Role.z;
+                Assert.Contains(hint, TestGame.Do("wait 3"));
+                Assert.True(Role.z < caught - 5);
+            }
             if (id == 1)
             {
                 string ignored = TestGame.Do("swipe right");
@@ -194,6 +202,8 @@ public class RunTests
         {
             Engine.Step();
             GameObject effects = GameObject.Find("EFFECTPOOL");
+            // The feet alternate: a left and a right step never sound in the same frame.
+            Assert.False(effects != null && effects.GetComponent<AudioStack>().IsLoaded("LeftStep") && effects.GetComponent<AudioStack>().IsLoaded("RightStep"));
             if (effects != null && effects.GetComponent<AudioStack>().IsLoaded("LeftStep")) return true;
         }
         return false;
