@@ -12,7 +12,7 @@ using JaldeLio.Table;
 using UnityEngine;
 using Xunit;
 
-public class MenuTests
+public class MenuTests : GameTests
 {
     /// <summary>The text of the label line at path on the screen.</summary>
     static string Label(string screen, string path)
@@ -77,9 +77,12 @@ public class MenuTests
                 Assert.Contains("Panel/MainController/Start", back);
                 Assert.DoesNotContain(window, back);
             }
-            // The store opened from the role window goes back to it.
+            // The store opened from the role window goes back to it, on Return as on Escape.
             TestGame.Do("click Panel/MainController/Char", "click Panel/CharController/AddMoney");
             Assert.Contains("Panel/CharController/", TestGame.Do("click Panel/StoreController/Return"));
+            string store = TestGame.Do("click Panel/CharController/AddMoney", "key escape");
+            Assert.Contains("Panel/CharController/", store);
+            Assert.DoesNotContain("Panel/StoreController/", store);
             Assert.Contains("Panel/MainController/", TestGame.Do("click Panel/CharController/Return", "click Panel/MainController/Setting", "key escape"));
 
             Assert.Contains(TestGame.Popup("SelectTips", 10), TestGame.Do("key escape"));

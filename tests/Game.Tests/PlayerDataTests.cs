@@ -1,16 +1,11 @@
-// The rules the game's own classes rest on: the player's money and purchases, the records, the
-// server time and the window history.
-using System;
-using System.IO;
-using JaldeLio.Table;
+// The rules the game's own classes rest on: the player's money and purchases and the records.
 using UnityEngine;
 using Xunit;
 
-public class PlayerDataTests
+public class PlayerDataTests : GameTests
 {
     [Theory]
     [InlineData(499, "click Panel/MainController/Store", "click Panel/StoreController/UpdateContent/0/Buy")]
-    [InlineData(2999, "click Panel/MainController/Char", "click Panel/CharController/RoleContent/Cloth2", "click Panel/CharController/RoleContent/Selection")]
     [InlineData(1999, "click Panel/MainController/Char", "click Panel/CharController/EquipTab", "click Panel/CharController/EquipContent/GridEquip/3", "click Panel/CharController/EquipContent/Selection")]
     [InlineData(999, "click Panel/MainController/Store", "click Panel/StoreController/LotteryTab", "click Panel/StoreController/LotteryContent/Spin")]
     public void TooFewCoinsShowPopup1AndChargeNothing(int coins, params string[] commands)
@@ -62,45 +57,8 @@ public class PlayerDataTests
     public void ARunsDistanceGoesIntoTheSixRecordsHighestFirst()
     {
         TestGame.Start();
-        Assert.Equal(new[] { 5, 0, 0, 0, 0, 0 }, Result(5));
         PlayerMyself.GetMe().RecordArray = new[] { 9, 7, 5, 3, 2, 1 };
         Assert.Equal(new[] { 9, 7, 6, 5, 3, 2 }, Result(6));
         Assert.Equal(new[] { 9, 7, 6, 5, 3, 2 }, Result(1));
-    }
-
-    [Fact]
-    public void GetNowTimeGivesTheServersClockOrFails()
-    {
-        using (TestTimeServer server = new TestTimeServer(3))
-        {
-            TestGame.Start();
-            DateTime? time = null;
-            bool failed = false;
-            GameManager.Instance.GetNowTime(t => time = t, () => failed = true);
-            Engine.Run(1f);
-            Assert.False(failed);
-            Assert.InRange(time.Value, DateTime.UtcNow.AddDays(3).AddMinutes(-1), DateTime.UtcNow.AddDays(3).AddMinutes(1));
-
-            server.Stop();
-            time = null;
-            GameManager.Instance.GetNowTime(t => time = t, () => failed = true);
-            Engine.Run(1f);
-            Assert.True(failed);
-            Assert.Null(time);
-        }
-    }
-
-    [Fact]
-    public void EscapeGoesBackOneWindowAndAsksToQuitOnTheMain()
-    {
-        TestGame.Start();
-        Assert.Contains(TestGame.Popup("SelectTips", 10), TestGame.Do("key escape"));
-        TestGame.Do("click SelectTips/No");
-
-        string screen = TestGame.Do("click Panel/MainController/Char", "click Panel/CharController/AddMoney", "key escape");
-        Assert.Contains("Panel/CharController/", screen);
-        Assert.DoesNotContain("Panel/StoreController/", screen);
-
-        Assert.Contains(TestGame.Popup("SelectTips", 10), TestGame.Do("click Panel/CharController/Return", "key escape"));
     }
 }

@@ -9,7 +9,7 @@ using JaldeLio.Table;
 using UnityEngine;
 using Xunit;
 
-public class RunTests
+public class RunTests : GameTests
 {
     /// <summary>A new player starts a run (answering Yes to the novice prompt) and gets control.</summary>
     static void StartRun()

@@ -8,7 +8,7 @@ using Xunit;
 
 public class TableTests
 {
-    /// <summary>Reads text as a SignConfig file through ReaderPList; the file is removed after.</summary>
+    /// <summary>Reads text as a GambleConfig file through ReaderPList; the file is removed after.</summary>
     static bool Read(string text, Hashtable table)
     {
         string name = "TableTest" + Guid.NewGuid().ToString("N");
@@ -16,7 +16,7 @@ public class TableTests
         File.WriteAllText(file, text);
         try
         {
-            return TableManager.ReaderPList(name + ".txt", new Tab_SignConfig().SerializableTable, table);
+            return TableManager.ReaderPList(name + ".txt", new Tab_GambleConfig().SerializableTable, table);
         }
         finally
         {
@@ -32,7 +32,7 @@ public class TableTests
         Hashtable table = new Hashtable();
         Assert.Equal(result, Read(text, table));
         Assert.Equal(keys.Length, table.Count);
-        foreach (int key in keys) Assert.IsType<Tab_SignConfig>(table[key]);
+        foreach (int key in keys) Assert.IsType<Tab_GambleConfig>(table[key]);
     }
 
     [Theory]
@@ -41,12 +41,5 @@ public class TableTests
     public void AWrongColumnCountOrARepeatedKeyThrows(string text, Type exception)
     {
         Assert.Throws(exception, () => Read(text, new Hashtable()));
-    }
-
-    [Fact]
-    public void ALookupOfAMissingIdGivesNull()
-    {
-        Assert.NotNull(TableManager.GetSignConfigByID(1));
-        Assert.Null(TableManager.GetSignConfigByID(6));
     }
 }

@@ -2,6 +2,7 @@
 // it with the host's commands.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -13,9 +14,12 @@ using UnityEngine;
 
 public static class TestGame
 {
+    static readonly List<string> dataFolders = new List<string>();
+
     /// <summary>Starts a new process's worth of game; gives what the host printed.</summary>
     public static string Start(string dataFolder = null)
     {
+        TestTimeServer.NameOneOrNone();
         Engine.Reset();
         Engine.DataFolder = dataFolder ?? NewDataFolder();
         InAppBilling.Billing.TestAnswerPaid(false);
@@ -35,7 +39,15 @@ public static class TestGame
     {
         string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
+        dataFolders.Add(folder);
         return folder;
+    }
+
+    /// <summary>Removes the data folders made since the last call.</summary>
+    public static void RemoveDataFolders()
+    {
+        foreach (string folder in dataFolders) Directory.Delete(folder, true);
+        dataFolders.Clear();
     }
 
     /// <summary>Runs host commands; gives the screen after the last.</summary>
@@ -61,22 +73,57 @@ public static class TestGame
     }
 }
 
+/// <summary>A test class whose tests start the game: what a test leaves goes when it ends.</summary>
+public abstract class GameTests : IDisposable
+{
+    public void Dispose()
+    {
+        TestGame.RemoveDataFolders();
+        TestTimeServer.Restore();
+    }
+}
+
 /// <summary>
 /// A time server of the test's own on a free port, its clock days ahead (silent: it takes calls
 /// and never answers), named by the game's setting until it is disposed; the game reads the
-/// setting when it starts.
+/// setting when it starts. Without one the setting names a closed port, so a game that the
+/// machine runs on the shipped port is never asked.
 /// </summary>
 public sealed class TestTimeServer : IDisposable
 {
     static readonly string Setting = Path.Combine(Engine.ResourcesFolder, "Settings", "TimeServer.txt");
-    readonly string shipped = File.ReadAllText(Setting);
+    static readonly string Shipped = File.ReadAllText(Setting);
+    static TestTimeServer running;
     readonly TcpListener listener;
 
     public TestTimeServer(int days, bool silent = false)
     {
         listener = TimeServer.Program.Start(0, days);
         if (!silent) Task.Run(() => TimeServer.Program.Serve(listener));
-        File.WriteAllText(Setting, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/\n");
+        Name(listener);
+        running = this;
+    }
+
+    /// <summary>The shipped address with the port the listener has.</summary>
+    static void Name(TcpListener listener)
+    {
+        File.WriteAllText(Setting, new UriBuilder(Shipped.Trim()) { Port = ((IPEndPoint)listener.LocalEndpoint).Port }.Uri + "\n");
+    }
+
+    /// <summary>Names the running server, or with none a port that was just free and is closed.</summary>
+    public static void NameOneOrNone()
+    {
+        if (running != null) return;
+        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        Name(closed);
+        closed.Stop();
+    }
+
+    /// <summary>Puts the shipped setting back.</summary>
+    public static void Restore()
+    {
+        File.WriteAllText(Setting, Shipped);
     }
 
     /// <summary>Stops answering; the setting still names it, so the game finds nobody there.</summary>
@@ -88,6 +135,6 @@ public sealed class TestTimeServer : IDisposable
     public void Dispose()
     {
         listener.Stop();
-        File.WriteAllText(Setting, shipped);
+        running = null;
     }
 }
