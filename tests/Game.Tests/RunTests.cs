@@ -48,14 +48,25 @@ public class RunTests : GameTests
     }
 
     [Fact]
-    public void TheRoleRunsOnATrackBuiltAheadAndReleasedBehindAndASwipeChangesItsLane()
+    public void TheRoleRunsOnATrackBuiltAheadAndReleasedBehindBendsAndSwipesChangeLaneJumpAndSlide()
     {
         StartRun();
         SceneCore scene = GameObject.Find("MainScene").GetComponent<SceneCore>();
         GameObject firstPiece = scene.NewGroundList.Peek();
         Assert.Contains("Role  x=2.2 ", TestGame.Do("swipe left"));
+        Assert.Contains(" JUMP", TestGame.Do("swipe up"));
+        Assert.True(Role.y > 0.3f);
+        Assert.Contains(" RUN", TestGame.Do("wait 1"));
+        Assert.Equal(0, Role.y, 1);
 
+        GameObject beam = Place(ResourceManager.ResourcePath.Obstacle, "Beam", Role.x, 10);
+        Assert.Contains(" SLIDE", TestGame.Do("swipe down"));
+        Assert.Contains(" RUN", TestGame.Do("wait 1"));
+        Assert.True(Role.z < beam.transform.position.z - 5);
+
+        // The road, flat at the start, bends once the track is ten pieces long.
         string screen = TestGame.Do("wait 8");
+        Assert.True(scene.materialArray[0].GetFloat("_Dist") > 0f);
         Assert.InRange(Label(screen, "Distance"), (int)-Role.z - 1, (int)-Role.z);
         Assert.True(firstPiece == null);
         Assert.True(scene.NewGroundList.Last().transform.position.z < Role.z - SceneCore.GroundLength * 8);
