@@ -287,6 +287,35 @@ public class MenuTests : GameTests
     }
 
     [Fact]
+    public void PaidOrdersGrantTheGiftTheCoinPackAndTheClothAsTheirTablesSay()
+    {
+        using (new TestTimeServer(0))
+        {
+            TestGame.Start();
+        }
+        InAppBilling.Billing.TestAnswerPaid(true);
+        Tab_GiftConfig gift = TableManager.GetGiftConfigByID(PlayerMyself.GetMe().LastGiftID);
+        TestGame.Do("click Panel/MainController/" + (gift.DisType == (int)GiftType.ACTIVITY_GIFT ? "ActivityGift" : "LimitGift"), "click Panel/GiftController/Buy");
+        Assert.Equal(gift.CharID, PlayerMyself.GetMe().currentRoleID);
+        Assert.Equal(gift.ClothID, TableManager.GetRoleConfigByID(gift.CharID).GetClothbyIndex(PlayerMyself.GetMe().currentClothID));
+        Assert.True(PlayerMyself.GetMe().IsClothOwner(gift.CharID, PlayerMyself.GetMe().currentClothID));
+        Assert.True(PlayerMyself.GetMe().IsEquipOwner(gift.EquipID));
+        Assert.Equal(gift.EquipID, PlayerMyself.GetMe().currentEquipID);
+        Assert.Equal(gift.CoinNum, PlayerMyself.GetMe().Money);
+
+        TestGame.Start();
+        InAppBilling.Billing.TestAnswerPaid(true);
+        Tab_PayConfig pack = TableManager.GetPayConfigByID(1);
+        TestGame.Do("click Panel/MainController/Store", "click Panel/StoreController/CoinTab", "click Panel/StoreController/CoinContent/PayTable/" + pack.GoodId);
+        Assert.Equal(pack.CoinNum, PlayerMyself.GetMe().Money);
+        Tab_ClothesConfig cloth = TableManager.GetClothesConfigByID(3);
+        TestGame.Do("click Panel/StoreController/Return", "click Panel/MainController/Char", "click Panel/CharController/RoleContent/Cloth3", "click Panel/CharController/RoleContent/Selection");
+        Assert.True(PlayerMyself.GetMe().IsClothOwner(1, 2));
+        Assert.Equal(2, PlayerMyself.GetMe().currentClothID);
+        Assert.Equal(pack.CostMoney + cloth.Dollor, PlayerPrefs.GetInt(running.Utils.PayInfoKey, 0));
+    }
+
+    [Fact]
     public void SettingsTogglesShowAndChangeTheSoundStateAndAreSaved()
     {
         string folder = TestGame.NewDataFolder();
