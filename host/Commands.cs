@@ -17,7 +17,8 @@ public static class Commands
                 Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 return true;
             case "key":
-                Engine.PressKey(words[1] == "escape" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                if (words[1] != "escape") break;
+                Engine.PressKey(KeyCode.Escape);
                 Settle();
                 return true;
             case "click":
