@@ -6,9 +6,9 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+    public enum WrapMode { Loop = 2, ClampForever = 8 }
 
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+    public enum QueueMode { PlayNow = 2 }
 
     public class AnimationClip : Object
     {

@@ -63,7 +63,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public bool isGrounded { get; private set; }
 
         public override Bounds bounds
         {
@@ -82,7 +81,6 @@ namespace UnityEngine
             CollisionFlags flags;
             m_Hits.Clear();
             transform.position += Physics.Sweep(this, motion, out flags, m_Hits);
-            isGrounded = (flags & CollisionFlags.Below) != 0;
             foreach (ControllerColliderHit hit in m_Hits.ToArray())
             {
                 if (this == null) break;
@@ -101,9 +99,7 @@ namespace UnityEngine
         public Rigidbody() { all.Add(this); }
 
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
 
         public void AddForce(Vector3 force) { m_Force += force; }
 
@@ -111,8 +107,7 @@ namespace UnityEngine
         {
             Vector3 force = m_Force;
             m_Force = Vector3.zero;
-            if (isKinematic) return;
-            velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            velocity += (force + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
             Vector3 motion = velocity * dt;
             Collider solid = null;
             foreach (Collider c in GetComponents<Collider>())

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         static readonly List<Object> s_destroyQueue = new List<Object>();
-        static readonly List<KeyValuePair<float, Object>> s_timedDestroys = new List<KeyValuePair<float, Object>>();
         static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
         static readonly List<KeyValuePair<AsyncOperation, string>> s_asyncLoads = new List<KeyValuePair<AsyncOperation, string>>();
         static string s_pendingLevel;
@@ -112,8 +111,6 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            for (int i = s_timedDestroys.Count - 1; i >= 0; i--)
-                if (s_timedDestroys[i].Key <= Time.time) { s_destroyQueue.Add(s_timedDestroys[i].Value); s_timedDestroys.RemoveAt(i); }
             while (s_destroyQueue.Count > 0)
             {
                 Object[] batch = s_destroyQueue.ToArray();
@@ -154,7 +151,6 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_invokes.Clear();
             s_destroyQueue.Clear();
-            s_timedDestroys.Clear();
             s_asyncLoads.Clear();
             s_scenes.Clear();
             s_pendingLevel = null;
@@ -230,10 +226,9 @@ namespace UnityEngine
                 foreach (Coroutine co in s_coroutines) if (co.owner == mb) co.done = true;
         }
 
-        internal static void ScheduleDestroy(Object obj, float t)
+        internal static void ScheduleDestroy(Object obj)
         {
-            if (t > 0f) s_timedDestroys.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
-            else if (!s_destroyQueue.Contains(obj)) s_destroyQueue.Add(obj);
+            if (!s_destroyQueue.Contains(obj)) s_destroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)

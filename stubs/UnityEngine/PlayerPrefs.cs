@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // File form: one entry a line, "type<TAB>key<TAB>value" with type i, f or s; tabs, line breaks and backslashes escaped.
+        // File form: one entry a line, "type<TAB>key<TAB>value" with type i or s; tabs, line breaks and backslashes escaped.
         static Dictionary<string, object> s_values;
 
         static string FilePath { get { return Path.Combine(Engine.DataFolder, "PlayerPrefs.txt"); } }
@@ -26,7 +26,6 @@ namespace UnityEngine
                     if (p.Length != 3) continue;
                     string key = Unescape(p[1]), v = Unescape(p[2]);
                     if (p[0] == "i") s_values[key] = int.Parse(v, CultureInfo.InvariantCulture);
-                    else if (p[0] == "f") s_values[key] = float.Parse(v, CultureInfo.InvariantCulture);
                     else s_values[key] = v;
                 }
                 return s_values;
@@ -41,8 +40,8 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in Values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "i" : "s";
+                string v = System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
             }
             File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);

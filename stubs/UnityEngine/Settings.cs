@@ -25,5 +25,5 @@ namespace UnityEngine
         public static int systemMemorySize { get; set; } = 1024;
     }
 
-    public enum NPOTSupport { None = 0, Full = 2 }
+    public enum NPOTSupport { Full = 2 }
 }

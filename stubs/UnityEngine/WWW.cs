@@ -6,18 +6,16 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task m_task;
         bool m_waited;
-        string m_error, m_text = "";
-        byte[] m_bytes = new byte[0];
+        string m_error;
         readonly Dictionary<string, string> m_headers = new Dictionary<string, string>();
 
         public WWW(string url)
         {
-            this.url = url;
             m_task = Fetch(url);
         }
 
@@ -33,8 +31,6 @@ namespace UnityEngine
                         foreach (KeyValuePair<string, IEnumerable<string>> h in r.Headers) m_headers[h.Key] = string.Join(", ", h.Value);
                         foreach (KeyValuePair<string, IEnumerable<string>> h in r.Content.Headers) m_headers[h.Key] = string.Join(", ", h.Value);
                     }
-                    m_bytes = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    m_text = System.Text.Encoding.UTF8.GetString(m_bytes);
                     if (!r.IsSuccessStatusCode) m_error = (int)r.StatusCode + " " + r.ReasonPhrase;
                 }
             }
@@ -52,13 +48,11 @@ namespace UnityEngine
             return isDone;
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return m_task.IsCompleted; } }
         public string error { get { return isDone ? m_error : null; } }
         public Dictionary<string, string> responseHeaders
         {
             get { lock (m_headers) return isDone ? new Dictionary<string, string>(m_headers) : new Dictionary<string, string>(); }
         }
-        public void Dispose() { }
     }
 }

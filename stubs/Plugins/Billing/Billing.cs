@@ -22,8 +22,8 @@ namespace InAppBilling
 
         /// <summary>
         /// Orders the goods of paycode. In a later frame onFinish gets the code (ORDER_OK paid,
-        /// BILL_CANCEL_FAIL not paid) and the order's fields as strings: "Paycode", "OrderID",
-        /// "tradeID", "OrderType" (as given) and "LeftDay".
+        /// BILL_CANCEL_FAIL not paid) and the order's fields as strings: "Paycode", "OrderID" and
+        /// "OrderType" (as given).
         /// </summary>
         public static void Order(string paycode, string orderType, Action<int, Hashtable> onFinish)
         {
@@ -31,9 +31,7 @@ namespace InAppBilling
             Hashtable info = new Hashtable();
             info["Paycode"] = paycode;
             info["OrderID"] = orderCount.ToString("D10");
-            info["tradeID"] = "T" + orderCount.ToString("D10");
             info["OrderType"] = orderType;
-            info["LeftDay"] = "0";
             int code = answerPaid ? PurchaseCode.ORDER_OK : PurchaseCode.BILL_CANCEL_FAIL;
 
             if (answers == null)
