@@ -1,5 +1,6 @@
 // Stand-in for the game's time server: answers every request on 127.0.0.1 with 200 and its clock
 // in the Date header. Arguments: [port, default 8642] [days to shift the clock by, default 0].
+// Program.Start and Program.Serve are the tests' handle: a test runs a server of its own on a free port.
 using System;
 using System.Globalization;
 using System.Net;

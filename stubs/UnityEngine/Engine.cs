@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: the frame loop and object life cycle behind the stand-in, and the host's handle on it (not a Unity API).
+// Engine.Reset and the DataFolder setter are the tests' handle: each test starts the game anew in a data folder of its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;

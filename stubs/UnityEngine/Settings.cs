@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: QualitySettings and SystemInfo. Quality values are kept; the device
-// figures are plain defaults that a test or the host may set (SystemInfo's setters are not Unity's).
+// figures are plain defaults.
+// SystemInfo.graphicsMemorySize's setter (not Unity's) is the tests' handle: a test loads the game on a small card.
 namespace UnityEngine
 {
     public enum AnisotropicFiltering { Disable = 0, Enable = 1 }
@@ -16,13 +17,13 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string graphicsDeviceName { get; set; } = "Stand-in GPU";
-        public static string graphicsDeviceVendor { get; set; } = "Stand-in";
+        public static string graphicsDeviceName { get; } = "Stand-in GPU";
+        public static string graphicsDeviceVendor { get; } = "Stand-in";
         public static int graphicsMemorySize { get; set; } = 128;
-        public static int maxTextureSize { get; set; } = 2048;
-        public static NPOTSupport npotSupport { get; set; } = NPOTSupport.Full;
-        public static int processorCount { get; set; } = 4;
-        public static int systemMemorySize { get; set; } = 1024;
+        public static int maxTextureSize { get; } = 2048;
+        public static NPOTSupport npotSupport { get; } = NPOTSupport.Full;
+        public static int processorCount { get; } = 4;
+        public static int systemMemorySize { get; } = 1024;
     }
 
     public enum NPOTSupport { Full = 2 }
