@@ -1,6 +1,6 @@
 // Stand-in for the in-app billing SDK: takes orders and answers each one a frame later. It answers
-// every order unpaid; only a test's own call to Billing.TestAnswerPaid makes it answer paid.
-// Billing.TestAnswerPaid is the tests' handle, not the SDK's: nothing in the game calls it.
+// every order unpaid; only a test's own call to Billing.TestAnswerPaid, the tests' handle and not
+// the SDK's, makes it answer paid.
 using System;
 using System.Collections;
 using System.Collections.Generic;
