@@ -120,6 +120,12 @@ public class RunTests : GameTests
         Assert.Contains(" RUN", TestGame.Do("wait 0.5"));
         Assert.True(Role.z < freed - 5);
 
+        // A runner in a titan's lane passes under it: only the swing reaches its body.
+        TestGame.Do("swipe left");
+        Place(ResourceManager.ResourcePath.Obstacle, "Titan", 2.2f, 30).GetComponent<TitanControl>().SetMoveDirection((int)MoveDirection.BACK);
+        TestGame.Do("wait 3");
+        Assert.False(PlayerCore.isHitTitan);
+
         GameObject titan = Place(ResourceManager.ResourcePath.Obstacle, "Titan", 2.2f, 45);
         titan.GetComponent<TitanControl>().SetMoveDirection((int)MoveDirection.BACK);
         TestGame.Do("wait 0.2", "tap Titan");
