@@ -110,7 +110,7 @@ public sealed class TestTimeServer : IDisposable
         File.WriteAllText(Setting, new UriBuilder(Shipped.Trim()) { Port = ((IPEndPoint)listener.LocalEndpoint).Port }.Uri + "\n");
     }
 
-    /// <summary>Names the running server, or with none a port that was just free and is closed.</summary>
+    /// <summary>With no server of the test's own running, names a port that was just free and is closed.</summary>
     public static void NameOneOrNone()
     {
         if (running != null) return;
