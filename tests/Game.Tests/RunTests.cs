@@ -219,9 +219,11 @@ public class RunTests : GameTests
         {
             Engine.Step();
             GameObject effects = GameObject.Find("EFFECTPOOL");
+            if (effects == null) continue;
+            AudioStack sounds = effects.GetComponent<AudioStack>();
             // The feet alternate: a left and a right step never sound in the same frame.
-            Assert.False(effects != null && effects.GetComponent<AudioStack>().IsLoaded("LeftStep") && effects.GetComponent<AudioStack>().IsLoaded("RightStep"));
-            if (effects != null && effects.GetComponent<AudioStack>().IsLoaded("LeftStep")) return true;
+            Assert.False(sounds.IsLoaded("LeftStep") && sounds.IsLoaded("RightStep"));
+            if (sounds.IsLoaded("LeftStep")) return true;
         }
         return false;
     }
