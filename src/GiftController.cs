@@ -52,13 +52,20 @@ public class GiftController : BaseController <MainLogic>{
 
 			Tab_RoleConfig role_conf = JaldeLio.Table.TableManager.GetRoleConfigByID(gift_conf.CharID);			
 			Tab_ClothesConfig cloth_conf = JaldeLio.Table.TableManager.GetClothesConfigByID(gift_conf.ClothID);			
-			CharName.text = Game.BaseModule.LanguageManager.GetWords(role_conf.NameId)+"-"+Game.BaseModule.LanguageManager.GetWords(cloth_conf.NameId);
+			// A gift without a cloth (id -1) names the role alone.
+			CharName.text = Game.BaseModule.LanguageManager.GetWords(role_conf.NameId)+(cloth_conf != null ? "-"+Game.BaseModule.LanguageManager.GetWords(cloth_conf.NameId) : string.Empty);
 			ResourceManager.Instance.LoadUITexture(CharIcon, ResourceManager.ResourcePath.GiftChar, gift_conf.ClothPic, true);
 
 			Tab_EquipConfig equip_conf = TableManager.GetEquipConfigByID(gift_conf.EquipID);
-			ResourceManager.Instance.LoadUITexture(EquipIcon, ResourceManager.ResourcePath.Equip, equip_conf.Icon2d, true);
-			EquipIcon.SetDimensions(100,84);
-			EquipName.text = Game.BaseModule.LanguageManager.GetWords(equip_conf.NameId);
+			// A gift without equipment (id -1) shows none.
+			EquipIcon.gameObject.SetActive(equip_conf != null);
+			EquipName.gameObject.SetActive(equip_conf != null);
+			if(equip_conf != null)
+			{
+				ResourceManager.Instance.LoadUITexture(EquipIcon, ResourceManager.ResourcePath.Equip, equip_conf.Icon2d, true);
+				EquipIcon.SetDimensions(100,84);
+				EquipName.text = Game.BaseModule.LanguageManager.GetWords(equip_conf.NameId);
+			}
 
 			CoinName.text = gift_conf.CoinNum.ToString();
 
@@ -103,7 +110,8 @@ public class GiftController : BaseController <MainLogic>{
 					break;
 				}
 			}
-			if(clothIndex==-1)
+			// A gift without a cloth (id -1) has none to look up.
+			if(clothIndex==-1 && gift_conf.ClothID != -1)
 			{
 				Debug.LogException(new System.Exception("Config ERROR, This character has not this cloth!!!"));
 				return;
@@ -123,10 +131,11 @@ public class GiftController : BaseController <MainLogic>{
 			if(bOwnCloth || bOwnEquip)
 			{					
 				Tab_ClothesConfig cloth_conf = JaldeLio.Table.TableManager.GetClothesConfigByID(gift_conf.ClothID);
-				string cloth_name = sRedColorPrefix + Game.BaseModule.LanguageManager.GetWords(cloth_conf.NameId) + sColorEnd;
+				// Only what is owned is named; a gift may have no cloth or no equipment (id -1).
+				string cloth_name = bOwnCloth ? sRedColorPrefix + Game.BaseModule.LanguageManager.GetWords(cloth_conf.NameId) + sColorEnd : string.Empty;
 
 				Tab_EquipConfig equip_conf = JaldeLio.Table.TableManager.GetEquipConfigByID(gift_conf.EquipID);
-				string equip_name = sRedColorPrefix + Game.BaseModule.LanguageManager.GetWords(equip_conf.NameId) + sColorEnd;
+				string equip_name = bOwnEquip ? sRedColorPrefix + Game.BaseModule.LanguageManager.GetWords(equip_conf.NameId) + sColorEnd : string.Empty;
 
 
 				if(bOwnCloth && !bOwnEquip)
