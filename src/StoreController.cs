@@ -17,7 +17,12 @@ public class StoreController : BaseController<MainLogic>
 
     public const int betBase = 1000;
     private int curBet = 1000;
+    // The bet charged for the spin in progress, which pays out whatever curBet becomes meanwhile.
+    private int spinBet = 1000;
     public bool isBetFinished = true;
+    // The spin in progress, and whether leaving the store stopped it before it paid out.
+    private IEnumerator spin;
+    private bool isSpinStopped = false;
 
     public enum TabState
     {
@@ -101,6 +106,12 @@ public class StoreController : BaseController<MainLogic>
 
     void OnEnable()
     {
+        // A spin stopped when the store was left turns on to its payout.
+        if (isSpinStopped)
+        {
+            isSpinStopped = false;
+            StartCoroutine(spin);
+        }
         // Start does the first setup, so OnEnable only redoes the tab reset once Start has run;
         // before that the toggles and data lists are not ready.
         if (isInited)
@@ -119,6 +130,11 @@ public class StoreController : BaseController<MainLogic>
 
             FreshCoinNum();
         }
+    }
+
+    void OnDisable()
+    {
+        isSpinStopped = !isBetFinished;
     }
 
     /// <summary>
@@ -474,6 +490,7 @@ public class StoreController : BaseController<MainLogic>
         }
 
         PlayerMyself.GetMe().CostMoney(curBet);
+        spinBet = curBet;
 
         FreshCoinNum();
 
@@ -491,7 +508,8 @@ public class StoreController : BaseController<MainLogic>
         int count = rndResult / 4;
         // Arguments go in as (count, timer, speed) positionally: angle, frame count, per-frame
         // curve step.
-        StartCoroutine(Rotation(rndResult, count, time, lastRotateValue));
+        spin = Rotation(rndResult, count, time, lastRotateValue);
+        StartCoroutine(spin);
         isBetFinished = false;
     }
 
@@ -617,7 +635,7 @@ public class StoreController : BaseController<MainLogic>
                 break;
 
             case GambleResult.GAMBLE_MULTI_2:
-                PlayerMyself.GetMe().EarnMoney(curBet * 2);
+                PlayerMyself.GetMe().EarnMoney(spinBet * 2);
                 lotteryInfo.text = LanguageManager.GetWords(303) + "!";
                 break;
 
@@ -641,7 +659,7 @@ public class StoreController : BaseController<MainLogic>
                 break;
 
             case GambleResult.GAMBLE_MORE:
-                PlayerMyself.GetMe().EarnMoney(curBet);
+                PlayerMyself.GetMe().EarnMoney(spinBet);
                 // GAMBLE_MORE refunds the bet and then spins again at once, charging the same bet;
                 // with too little money the top-up tip shows instead.
                 OnGamableClck();
@@ -649,7 +667,7 @@ public class StoreController : BaseController<MainLogic>
                 break;
 
             case GambleResult.GAMBLE_MULTI_3:
-                PlayerMyself.GetMe().EarnMoney(curBet * 3);
+                PlayerMyself.GetMe().EarnMoney(spinBet * 3);
                 lotteryInfo.text = LanguageManager.GetWords(304) + "!";
                 break;
 
