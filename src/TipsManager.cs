@@ -177,21 +177,24 @@ public class TipsManager  {
     }
 
     /// <summary>
-    /// The caller's handler runs before the controller's own after-click step.
+    /// The caller's handler runs before the controller's own after-click step. A handler that opens
+    /// another popup has already removed this one, so the new popup's step is not run.
     /// </summary>
     static void OnButtonYesClick(GameObject go)
     {
+        OnClickCallBack afterClick = AfterClick;
         if (OnYesClick != null)
             OnYesClick();
-        if (AfterClick != null)
+        if (AfterClick != null && AfterClick == afterClick)
             AfterClick();
     }
 
     static void OnButtonNoClick(GameObject go)
     {
+        OnClickCallBack afterClick = AfterClick;
         if (OnNoClick != null)
             OnNoClick();
-        if (AfterClick != null)
+        if (AfterClick != null && AfterClick == afterClick)
         {
             AfterClick();
         }
