@@ -92,11 +92,11 @@ public class SignController : BaseController<MainLogic> {
         // Streak is capped at index 4, so after five days the last slot is offered again each day.
         int signIndex = PlayerMyself.GetMe().signDays > 4 ? 4 : PlayerMyself.GetMe().signDays;
                 
-        // Already signed today: slots up to signDays-1 show as claimed; with signDays 0 the loop
-        // runs zero times.
-        if (nNowDay == PlayerMyself.GetMe().LastLoginTime.DayOfYear)
+        // Already signed today: slots up to signDays-1 (at most the fifth) show as claimed; with
+        // signDays 0 the loop runs zero times.
+        if (nNowYear == PlayerMyself.GetMe().LastLoginYear && nNowDay == PlayerMyself.GetMe().LastLoginTime.DayOfYear)
         {            
-            signIndex -= 1;
+            signIndex = (PlayerMyself.GetMe().signDays > 5 ? 5 : PlayerMyself.GetMe().signDays) - 1;
 
             for (int i = 0; i != signIndex + 1; ++i)
             {
@@ -126,7 +126,7 @@ public class SignController : BaseController<MainLogic> {
     private void OnSignClick(GameObject go)
     {
         // Guards a second claim on the same day once SetLastLoginTime has run.
-        if (nNowDay == PlayerMyself.GetMe().LastLoginTime.DayOfYear)
+        if (nNowYear == PlayerMyself.GetMe().LastLoginYear && nNowDay == PlayerMyself.GetMe().LastLoginTime.DayOfYear)
         {
             return;
         }
