@@ -247,20 +247,25 @@ public class MainController : BaseController <MainLogic>{
 		{
 			RemainTimeText.text = (int)remainTime.Hours + "小时" + (int)remainTime.Minutes + "分" + (int)remainTime.Seconds + "秒";
 		}
-		// Each successful time callback starts another tick coroutine. Several running at once
-		// count down faster.
-		StartCoroutine(TimeTick());
+		// Each successful time callback restarts the tick coroutine, so only one counts down.
+		StopCoroutine("TimeTick");
+		StartCoroutine("TimeTick");
 	}
 
 	/// <summary>
-	/// Counts down once per second while the menu is active. Nothing stops it at zero, so the time
-	/// goes negative.
+	/// Counts down once per second while the menu is active. At zero the server time is asked
+	/// again, which replaces the expired gift.
 	/// </summary>
 	IEnumerator TimeTick()
 	{
 		while(gameObject.activeSelf)
 		{
 			remainTime -= new TimeSpan(0,0,1);
+			if(remainTime <= TimeSpan.Zero)
+			{
+				GameManager.Instance.GetNowTime(OnGetTimeFinished, OnGetTimeFailed);
+				yield break;
+			}
 			if(remainTime.Days > 0)
 			{
 				RemainTimeText.text = (int)remainTime.Days + "天" + (int)remainTime.Hours + "小时" + (int)remainTime.Minutes + "分" + (int)remainTime.Seconds + "秒";
