@@ -168,6 +168,18 @@ public class MenuTests : GameTests
         TestGame.Do("click " + sign + "1");
         Assert.Equal(400, PlayerMyself.GetMe().Money);
         Assert.Equal(1, PlayerMyself.GetMe().signDays);
+
+        // A fifth day in a row: the window opened again that day shows all five slots claimed.
+        PlayerMyself.GetMe().signDays = 4;
+        SignIn(folder, 4);
+        TestGame.Do("click " + sign + "5");
+        Assert.Contains(sign + "5/State  sprite=yilingqu", SignIn(folder, 4));
+        // The same day of the year a year later is a new day after a break.
+        DateTime day4 = DateTime.UtcNow.AddDays(4).Date;
+        int yearLater = 4 + (new DateTime(day4.Year + 1, 1, 1).AddDays(day4.DayOfYear - 1) - day4).Days;
+        Assert.Contains(sign + "1/State  sprite=weilingqu", SignIn(folder, yearLater));
+        TestGame.Do("click " + sign + "1");
+        Assert.Equal(1, PlayerMyself.GetMe().signDays);
     }
 
     [Fact]
@@ -257,6 +269,19 @@ public class MenuTests : GameTests
         int paid = info == LanguageManager.GetWords(300) + "!" ? 0 : info == LanguageManager.GetWords(303) + "!" ? 2200
             : info == LanguageManager.GetWords(304) + "!" ? 3300 : int.Parse(info.Substring(LanguageManager.GetWords(305).Length).TrimEnd('!'));
         Assert.Equal(3400 + paid, PlayerMyself.GetMe().Money);
+
+        // With every draw on double (GambleConfig row 1001), the bet charged is what pays double,
+        // whatever the bet becomes meanwhile, and a spin cut off by leaving the store pays when the
+        // store shows again.
+        Hashtable gamble = TableManager.GetGambleConfig();
+        foreach (string[] row in new[] { new[] { "1000", "0" }, new[] { "1001", "10000" } })
+        {
+            gamble.Remove(int.Parse(row[0]));
+            new Tab_GambleConfig().SerializableTable(new ArrayList { row[1] }, row[0], gamble);
+        }
+        int money = PlayerMyself.GetMe().Money;
+        TestGame.Do("click Spin", "click BetMore", "click Panel/StoreController/Return", "wait 10", "click Panel/MainController/Store", "wait 10");
+        Assert.Equal(money + 1100, PlayerMyself.GetMe().Money);
     }
 
     [Fact]
@@ -284,6 +309,24 @@ public class MenuTests : GameTests
         Assert.Contains("MakePurchase goods:8009 type:GIFT data:" + PlayerMyself.GetMe().LastGiftID, log);
         Assert.Contains("not paid", log);
         Assert.Equal(0, PlayerMyself.GetMe().Money);
+
+        // Gifts without equipment or without a cloth (id -1) show what they hold and sell.
+        Hashtable gifts = TableManager.GetGiftConfig();
+        new Tab_GiftConfig().SerializableTable(new ArrayList("1\t2\tCloth2\t-1\t500\t-1\t1\t1\t4\t10".Split('\t')), "90", gifts);
+        new Tab_GiftConfig().SerializableTable(new ArrayList("1\t-1\tCloth2\t-1\t500\t-1\t1\t1\t4\t10".Split('\t')), "91", gifts);
+        MainLogic logic = GameObject.Find("MainLogic").GetComponent<MainLogic>();
+        PlayerMyself.GetMe().BuyCloth(1, 1);
+        TestGame.Do("click Panel/GiftController/Return");
+        logic.OpenGiftWindow(90);
+        window = TestGame.Do("wait 1");
+        Assert.Contains(TestGame.Line("Panel/GiftController/CoinName", "500"), window);
+        Assert.DoesNotContain("EquipName", window);
+        Assert.Contains(TestGame.Popup("SelectTips", 2, "：[ee0000]" + LanguageManager.GetWords(TableManager.GetClothesConfigByID(2).NameId) + "[-]", ""),
+            TestGame.Do("click Panel/GiftController/Buy"));
+        Assert.Contains("type:GIFT data:90", Log("click SelectTips/Yes"));
+        logic.OpenGiftWindow(91);
+        Assert.Contains(TestGame.Line("Panel/GiftController/CharName", LanguageManager.GetWords(TableManager.GetRoleConfigByID(1).NameId)), TestGame.Do("wait 1"));
+        Assert.Contains("type:GIFT data:91", Log("click Panel/GiftController/Buy"));
     }
 
     [Fact]
@@ -361,5 +404,11 @@ public class MenuTests : GameTests
         Assert.DoesNotContain("CancelTips", menu);
         Assert.DoesNotContain("Panel/SignController/", menu);
         Assert.Contains("Panel/MainController/Start", menu);
+
+        // A Yes or No handler that opens another popup leaves that one shown.
+        TipsManager.ShowMessageTipsByID(10, () => TipsManager.ShowMessageTipsByID(9));
+        Assert.Contains(TestGame.Popup("ComfirmTips", 9), TestGame.Do("click SelectTips/Yes"));
+        TipsManager.ShowMessageTipsByID(7, null, () => TipsManager.ShowMessageTipsByID(9));
+        Assert.Contains(TestGame.Popup("ComfirmTips", 9), TestGame.Do("click CancelTips/No"));
     }
 }
