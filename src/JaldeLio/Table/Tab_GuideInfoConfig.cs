@@ -66,7 +66,7 @@ namespace JaldeLio.Table
 			Tab_GuideInfoConfig data		= new Tab_GuideInfoConfig();
 			
 			data.m_DisId		= Convert.ToInt32(valuesList[(int)_ID.ID_DIS_ID] as string);
-			data.m_TriggerDistance	= Convert.ToSingle(valuesList[(int)_ID.ID_TRIGGER_DISTANCE] as string);
+			data.m_TriggerDistance	= Convert.ToSingle(valuesList[(int)_ID.ID_TRIGGER_DISTANCE] as string, System.Globalization.CultureInfo.InvariantCulture);
 			data.m_TriggerId	= Convert.ToInt32(valuesList[(int)_ID.ID_TRIGGER_ID] as string);
 			
 			_hash.Add(key, data);

@@ -143,8 +143,8 @@ _item.m_ObsModel = valuesList[0] as string;
 _item.m_ObsActiveRate = Convert.ToInt32(valuesList[6] as string);
 _item.m_ObsOrientation = Convert.ToInt32(valuesList[4] as string);
 _item.m_ObsPosIndex = Convert.ToInt32(valuesList[1] as string);
-// Convert.ToSingle uses the current culture, so the decimal separator in the file has to match it.
-_item.m_ObsPosX = Convert.ToSingle(valuesList[2] as string);
+// The file writes decimals with a point, whatever the device's culture.
+_item.m_ObsPosX = Convert.ToSingle(valuesList[2] as string, System.Globalization.CultureInfo.InvariantCulture);
 _item.m_ObsPosZ = Convert.ToInt32(valuesList[3] as string);
 _item.m_ObsRate = Convert.ToInt32(valuesList[5] as string);
 _hash.Add(key,_item);

@@ -148,8 +148,9 @@ _item.m_ProFate = Convert.ToInt32(valuesList[5] as string);
 _item.m_ProIsHigh = Convert.ToInt32(valuesList[4] as string);
 _item.m_ProOrientation = Convert.ToInt32(valuesList[6] as string);
 _item.m_ProPosIndex = Convert.ToInt32(valuesList[1] as string);
-// X is culture-dependent float parsing; Z is an integer and fails on a fractional value.
-_item.m_ProPosX = Convert.ToSingle(valuesList[2] as string);
+// X is read with the file's decimal point, whatever the culture; Z is an integer and fails on a
+// fractional value.
+_item.m_ProPosX = Convert.ToSingle(valuesList[2] as string, System.Globalization.CultureInfo.InvariantCulture);
 _item.m_ProPosZ = Convert.ToInt32(valuesList[3] as string);
 _item.m_ProType = Convert.ToInt32(valuesList[7] as string);
 _hash.Add(key,_item);
