@@ -279,6 +279,9 @@ public class PlayerCore : MonoBehaviour
     {
         isUndead = true;
         lastTime = time;
+        // One timer runs at a time: one still running for a power-up is replaced by this one,
+        // which ends that power-up with the invincibility.
+        StopCoroutine("StartCollectionCheck");
         StartCoroutine("StartCollectionCheck");
         if (playerControl != null && hasReviveEffect)
         {
@@ -441,14 +444,27 @@ public class PlayerCore : MonoBehaviour
 
     void CancelPreCollection()
     {
-        // isTitan is not checked, so Titan mode alone does not stop a running timer before the
-        // next pickup.
-        if (isDouble || isMag || isFly || isUndead)
+        // Each mode still on is ended as the timer's end would end it. Titan mode's end grants a
+        // short invincibility, which is ended here as well.
+        if (isDouble || isMag || isFly || isUndead || isTitan)
         {
+            if (isTitan)
+            {
+                EndTitanMode();
+            }
             isDouble = false;
             isMag = false;
-            isFly = false;
-            isUndead = false;
+            if (isFly)
+            {
+                isFly = false;
+                EndFlyMode();
+            }
+            if (isUndead)
+            {
+                isUndead = false;
+                mainLogic.FadeOutUndeadGround();
+                EndUndeadMode();
+            }
             // Stopping by name matches the string-started coroutine; a typed reference would not
             // stop it.
             StopCoroutine("StartCollectionCheck");
@@ -541,8 +557,12 @@ public class PlayerCore : MonoBehaviour
             {
                 Tail = addEffect("Smoke", Role.transform.FindChild("ailun"), new Vector3(0.0f, 1.38f, 0.0f), Vector3.one, Quaternion.AngleAxis(180, Vector3.up));
             }
-            // The smoke and zero-gravity phase of an escape last half a second.
-            Invoke("OnShotTail", 0.5f);
+            // The smoke and zero-gravity phase of an escape last half a second; fly mode keeps
+            // its own until it ends.
+            if (!isFly)
+            {
+                Invoke("OnShotTail", 0.5f);
+            }
         }
     }
 
