@@ -764,6 +764,8 @@ public class PlayerControl : MonoBehaviour {
 	{
 		PlayerCore.ActionState = PlayerState.RUN;
 		YAxisCommond = 0;
+		// RunOut cleared it; a revive comes back here without a landing to set it.
+		Running = true;
 	}
 	
 	private void RunTick(float dt)
@@ -934,6 +936,9 @@ public class PlayerControl : MonoBehaviour {
 	{
 		Debug.Log ("DieOut: Running:" + Running + "YAxisCommond:" + YAxisCommond);
 		Revived = false;
+		// A side hit that killed the runner does not bounce the first lane change after revive.
+		bIsHitLeft = false;
+		bIsHitRight = false;
 	}
 	
 	private bool DieCondition()
@@ -1223,9 +1228,9 @@ public class PlayerControl : MonoBehaviour {
 		case TouchState.TAP:
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;
-			// Fourth argument is a layer mask; NameToLayer returns a layer index, not a bit mask.
+			// Fourth argument is a layer mask: every layer but "Attack Ignore Raycast".
 			// The tap counts only on a "Titan" tag, outside an attack, while Running.
-			if (Physics.Raycast (ray , out hit, 50, LayerMask.NameToLayer ("Attack Ignore Raycast")) && hit.collider.tag.Equals ("Titan") && PlayerCore.isAttacking == false && Running == true)
+			if (Physics.Raycast (ray , out hit, 50, ~(1 << LayerMask.NameToLayer ("Attack Ignore Raycast"))) && hit.collider.tag.Equals ("Titan") && PlayerCore.isAttacking == false && Running == true)
 			{
 				// Only a giant walking toward the runner (BACK) can be targeted.
 				if (hit.transform.gameObject.GetComponent<TitanControl>().CurrentMoveDir != MoveDirection.BACK)
@@ -1422,7 +1427,7 @@ public class PlayerControl : MonoBehaviour {
 	public void StartAcceleration(float time)
 	{
 		AcceleratorTime = time;
-		StartCoroutine (ModifySpeed());
+		StartCoroutine ("ModifySpeed");
 		Camera.main.GetComponent<MotionBlur> ().enabled = true;
 	}
 
