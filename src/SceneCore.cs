@@ -484,6 +484,9 @@ public class SceneCore : MonoBehaviour
 					{
 						currentGroupID ++;
 					}
+					// The loop group, reached by the climb through the transitions, takes the hard
+					// obstacles; the start groups after it their own.
+					IsCircleStart = currentGroupID == SceneGroupSeedsList.Count;
 
 					GroupChangeBase = 0;                                   //Base值清零，等待下一轮升级
 					SceneSeedID = Random.Range(0, SceneGroupSeedsList[currentGroupID].Count);
