@@ -52,14 +52,14 @@ public class BirdsControl : MonoBehaviour , IProp {
                 // to 25.
                 if (Mathf.Abs(PlayerCore.Role.transform.position.z - this.transform.position.z) < dis)
                 {
-                    // bIsSoundPlayed limits each bird to one cry while the loop keeps polling.
+                    // bIsSoundPlayed limits each bird to one cry; the first sight ends the loop.
                     if (!bIsSoundPlayed)
                     {
                         SoundManager.Instance.PlaySound("Bird",false);
                         bIsSoundPlayed = true;
                     }
                     animation.Play("fly");
-                    bIsSee = false;
+                    bIsSee = true;
                 }
             }
             yield return new WaitForSeconds(0.01f);

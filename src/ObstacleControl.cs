@@ -12,7 +12,7 @@ public class ObstacleControl : MonoBehaviour
 
     protected virtual void InitObstacle()
     {
-        // This assigns a world position rather than an offset, so the placed position is replaced.
-        this.transform.position = vPosAdjustment;
+        // An offset from the position the obstacle was placed at.
+        this.transform.position += vPosAdjustment;
     }
 }

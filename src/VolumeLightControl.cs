@@ -10,9 +10,10 @@ public class VolumeLightControl : MonoBehaviour,IProp
 	// Use this for initialization
 	void Start ()
 	{
-		// Start replaces the whole local rotation. A turn from SetMoveDirection applied before
-		// Start is lost.
+		// Start replaces the whole local rotation, so a turn from SetMoveDirection applied before
+		// Start is applied again.
 		transform.localEulerAngles = new Vector3 (11.6f, 0.0f, 338.2f);
+		SetMoveDirection ((int)currentMoveDir);
 		MainLogic mainLogicScript = GameObject.Find ("MainLogic").GetComponent<MainLogic> ();
 		sceneCore = mainLogicScript.MainScene.GetComponent<SceneCore> ();
 	}
