@@ -141,9 +141,9 @@ public class RunningController : BaseController<MainLogic> {
         }
         while (coolDownFill.fillAmount < 1)
         {
-            // Fill step is 1/(CDTime*60) per frame, so the bar fills in CDTime seconds only at 60
-            // frames per second; e.g. 20s gives 1/1200 per frame.
-            float value = 1f / (CDTime * 60);
+            // Fill step is the frame's share of CDTime, so the bar fills in CDTime seconds at any
+            // frame rate.
+            float value = Time.deltaTime / CDTime;
             coolDownFill.fillAmount += value;
             yield return null;
         }

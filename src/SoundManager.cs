@@ -73,7 +73,10 @@ public class SoundManager : MonoBehaviour
         {
             Debug.LogError("You must add sound controller in the scene");
         }
-        soundController = soundControllerObj.GetComponent<SoundController>();
+        else
+        {
+            soundController = soundControllerObj.GetComponent<SoundController>();
+        }
 
 
         // A missing key (-1) in either setting resets both to on, so a first run starts with music
@@ -212,6 +215,7 @@ public class SoundManager : MonoBehaviour
                 AudioStackItem StackItem = new AudioStackItem(crossfadeClip, SoundName, isLoop);
                 // Clips loaded by name get a fixed priority of 5000 (5*1000).
                 StackItem.Priority = 5*1000;
+                StackItem.TargetVolume = Volume;
                 curStack.Add(StackItem);
             }
         }
