@@ -70,6 +70,12 @@ public class RunTests : GameTests
         Assert.InRange(Label(screen, "Distance"), (int)-Role.z - 1, (int)-Role.z);
         Assert.True(firstPiece == null);
         Assert.True(scene.NewGroundList.Last().transform.position.z < Role.z - SceneCore.GroundLength * 8);
+
+        // A volume light given its row as SceneCore gives it, on the left of the road, faces it.
+        GameObject light = Place(ResourceManager.ResourcePath.Props, "VolumeLight", 4.5f, 20);
+        light.SendMessage("InitPropData", 290, SendMessageOptions.DontRequireReceiver);
+        TestGame.Do("wait 0.1");
+        Assert.Equal(180, light.transform.localEulerAngles.y, 1);
     }
 
     [Fact]
@@ -86,6 +92,28 @@ public class RunTests : GameTests
         Place(ResourceManager.ResourcePath.Props, "Coin", Role.x, 10);
         Assert.Contains("RunningController/Coin  \"2\"", TestGame.Do("wait 1"));
         Assert.DoesNotContain("StateSlider", TestGame.Do("wait 10"));
+    }
+
+    [Fact]
+    public void ANewPowerUpEndsTheOneBeforeAFlightLandsAndATitanFormTurnsBack()
+    {
+        StartRun();
+        TestGame.Do("swipe left");
+        Place(ResourceManager.ResourcePath.Props, "Fly", Role.x, 8);
+        TestGame.Do("wait 1.5");
+        Assert.True(Role.y > 5);
+        PlayerMyself.GetMe().EarnMoney(RunningController.doubleCost + RunningController.magnetCost);
+        TestGame.Do("click RunningController/Double", "wait 2");
+        Assert.Equal(0, Role.y, 0);
+
+        Place(ResourceManager.ResourcePath.Props, "TitanForm", Role.x, 8);
+        TestGame.Do("wait 1");
+        Assert.True(PlayerCore.isTitan);
+        TestGame.Do("click RunningController/Magnet");
+        Assert.False(PlayerCore.isTitan);
+        // The magnet's timer, the only one, still runs at 7.5 of its 10 seconds.
+        TestGame.Do("wait 7");
+        Assert.True(PlayerCore.isMag);
     }
 
     [Fact]
@@ -179,6 +207,24 @@ public class RunTests : GameTests
         Assert.Contains("RunningController/Distance", screen);
         Assert.DoesNotContain("MainController", screen);
         Assert.True(Role.z < PlayerCore.MaxSpeed - 10);
+    }
+
+    [Fact]
+    public void ARevivedRunnerIsInvincibleForASecondChangesLaneTowardASideHitAndTapsATitan()
+    {
+        StartRun();
+        // A double still running at death, and a fence reaching into the middle lane from the
+        // left: a side hit.
+        PlayerMyself.GetMe().EarnMoney(RunningController.doubleCost + CommonMessage.ReviveBaseCost);
+        TestGame.Do("click RunningController/Double");
+        Place(ResourceManager.ResourcePath.Obstacle, "Fence", 1.4f, 15);
+        WaitFor("ReviveMessage", 3);
+        TestGame.Do("click ReviveMessage/Yes", "wait 0.25");
+        Assert.True(PlayerCore.isUndead);
+        Assert.Contains("Role  x=2.2 ", TestGame.Do("swipe left"));
+        Place(ResourceManager.ResourcePath.Obstacle, "Titan", 2.2f, 45).GetComponent<TitanControl>().SetMoveDirection((int)MoveDirection.BACK);
+        TestGame.Do("wait 0.2", "tap Titan");
+        Assert.True(PlayerCore.isAttacking);
     }
 
     [Fact]

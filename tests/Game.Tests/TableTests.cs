@@ -1,6 +1,7 @@
 // The table rules TableManager and the Tab_ classes rest on.
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using JaldeLio.Table;
 using UnityEngine;
@@ -41,5 +42,27 @@ public class TableTests
     public void AWrongColumnCountOrARepeatedKeyThrows(string text, Type exception)
     {
         Assert.Throws(exception, () => Read(text, new Hashtable()));
+    }
+
+    [Fact]
+    public void DecimalColumnsReadWithThePointOnADeviceWhoseCultureUsesAComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Hashtable obstacles = new Hashtable(), props = new Hashtable();
+            TableManager.ReaderPList("ObstaclePostionConfig.txt", new Tab_ObstaclePostionConfig().SerializableTable, obstacles);
+            TableManager.ReaderPList("PropsPostionConfig.txt", new Tab_PropsPostionConfig().SerializableTable, props);
+            Assert.Equal(-2.2f, ((Tab_ObstaclePostionConfig)obstacles[102]).ObsPosX);
+            Assert.Equal(-2.2f, ((Tab_PropsPostionConfig)props[105]).ProPosX);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }
