@@ -3,12 +3,11 @@ public sealed class TableException : System.IO.IOException
     internal TableException( string message ) : base( message ) { }
 
     /// <summary>
-    /// fort is a string.Format pattern and args fill its placeholders. A bad pattern throws
+    /// format is a string.Format pattern and args fill its placeholders. A bad pattern throws
     /// FormatException instead of returning a TableException.
     /// </summary>
-    internal static TableException ErrorReader( string fort , params object[] args )
+    internal static TableException ErrorReader( string format , params object[] args )
     {
-        string mes = string.Format( fort , args );
-        return new TableException( mes );
+        return new TableException( string.Format( format , args ) );
     }
 }

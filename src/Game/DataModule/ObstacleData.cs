@@ -6,12 +6,12 @@ namespace Game.DataModule
     public class ObstacleData
     {
         public int obstacleCollectionID;
-        public List<int> obstacIDleList;
+        public List<int> obstacleIDList;
 
         public ObstacleData(int id)
         {
             obstacleCollectionID = id;
-            obstacIDleList = new List<int>();
+            obstacleIDList = new List<int>();
 
             JaldeLio.Table.Tab_ObstacleConfig config = JaldeLio.Table.TableManager.GetObstacleConfigByID(id);
 
@@ -21,7 +21,7 @@ namespace Game.DataModule
             {
                 if (config.GetObstacleIDbyIndex(i) != -1)
                 {
-                    obstacIDleList.Add(config.GetObstacleIDbyIndex(i));
+                    obstacleIDList.Add(config.GetObstacleIDbyIndex(i));
                 }
             }
         }

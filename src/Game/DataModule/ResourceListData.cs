@@ -15,10 +15,10 @@ namespace Game.DataModule
             JaldeLio.Table.Tab_ResourceLoadingConfig config =
                 JaldeLio.Table.TableManager.GetResourceLoadingConfigByID(id);
 
-            this.resourceParh = config.ResourcePath;
-            this.resourceName = config.ResourceName;
+            resourceParh = config.ResourcePath;
+            resourceName = config.ResourceName;
             // Only a PreLoad value of exactly 1 means preload; any other value is false.
-            this.isPreLoad = (config.PreLoad == 1) ? true : false;
+            isPreLoad = config.PreLoad == 1;
         }
     }
 }

@@ -130,7 +130,7 @@ namespace JaldeLio.Table
 			tabValue.m_Coin = System.Convert.ToInt32(valuesList[3]as string);
 			tabValue.m_Dollor = System.Convert.ToInt32(valuesList[4]as string);
 			tabValue.m_PropRate = System.Convert.ToInt32(valuesList[6]as string);
-			tabValue.m_Cloth3d =(string)(valuesList[2]as string);
+			tabValue.m_Cloth3d =(valuesList[2]as string);
 			tabValue.m_DesId = System.Convert.ToInt32(valuesList[1]as string);
 			tabValue.m_GoodsId = System.Convert.ToInt32(valuesList[5]as string);
 			tabValue.m_NameId = System.Convert.ToInt32(valuesList[0]as string);

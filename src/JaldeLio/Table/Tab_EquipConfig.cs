@@ -155,10 +155,10 @@ namespace JaldeLio.Table
 			tabValue.m_KillCoin = System.Convert.ToInt32(valuesList[8]as string);
 			tabValue.m_DesId = System.Convert.ToInt32(valuesList[1]as string);
 			// A cell that is not a string becomes null here instead of failing.
-			tabValue.m_Equip3d =(string)(valuesList[3]as string);
+			tabValue.m_Equip3d =(valuesList[3]as string);
 			tabValue.m_EquipLevel = System.Convert.ToInt32(valuesList[4]as string);
 			tabValue.m_GoodsId = System.Convert.ToInt32(valuesList[7]as string);
-			tabValue.m_Icon2d =(string)(valuesList[2]as string);
+			tabValue.m_Icon2d =(valuesList[2]as string);
 			tabValue.m_NameId = System.Convert.ToInt32(valuesList[0]as string);
 
 			// A repeated id makes Hashtable.Add throw and stops the load.

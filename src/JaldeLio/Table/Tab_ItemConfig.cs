@@ -22,7 +22,7 @@ namespace JaldeLio.Table
 		}
 		private static readonly int MAX_ITEMS = (int)_ID.ID_COST_5 - (int)_ID.ID_COST_1 + 1;
 
-		private int[]				m_Cost = new int[5];
+		private int[]				m_Cost = new int[MAX_ITEMS];
 		private int				m_DisId;
 		private string				m_Icon;
 		private int				m_NameId;

@@ -32,7 +32,7 @@ namespace JaldeLio.Table
 		/// <summary>
 		/// Sized from the enum span: ID_CLOTH_3 (7) minus ID_CLOTH_1 (5) plus one gives 3 slots.
 		/// </summary>
-		int[] m_Cloth = new int[(int)(_ID.ID_CLOTH_3 - _ID.ID_CLOTH_1 + 1)];
+		int[] m_Cloth = new int[_ID.ID_CLOTH_3 - _ID.ID_CLOTH_1 + 1];
 		int m_NameId;
 
 		public string GetInstanceFile() { return TAB_FILE_DATA; }
@@ -90,7 +90,7 @@ namespace JaldeLio.Table
 
 		public bool LoadTable(Hashtable _tab)
 		{
-			if (!JaldeLio.Table.TableManager.ReaderPList(GetInstanceFile(), new SerializableTable(this.SerializableTable), _tab))
+			if (!TableManager.ReaderPList(GetInstanceFile(), new SerializableTable(SerializableTable), _tab))
 			{
 				throw TableException.ErrorReader("Load File{0} Fail!!!", GetInstanceFile());
 			}

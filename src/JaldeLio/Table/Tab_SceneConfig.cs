@@ -32,7 +32,7 @@ namespace JaldeLio.Table
 
 		private int				m_Difficult;
 		private int				m_LandscapeID;
-		private int[]				m_ObstacleCollectionID = new int[12];
+		private int[]				m_ObstacleCollectionID = new int[MAX_COLLECTIONS];
 		private int				m_SceneTypeID;
 		private string				m_SwitchName;
 
