@@ -72,8 +72,8 @@ public class AnimationMessage : MonoBehaviour {
             // another copy.
             SoundManager.Instance.PlaySound("LeftStep", false,true);
             // The step sound always plays, but foot effects play only when GraphMemSize is above
-            // 60. Each step first stops the other foot's effect.
-            if ((int)GameManager.Instance.GraphMemSize > 60)
+            // LEVEL_2. Each step first stops the other foot's effect.
+            if (GameManager.Instance.GraphMemSize > GraphicMemSize.LEVEL_2)
             {
                 playerControl.RightFoot.Stop();
                 playerControl.leftFoot.Play();
@@ -87,7 +87,7 @@ public class AnimationMessage : MonoBehaviour {
         if (playerControl)
         {
             SoundManager.Instance.PlaySound("RightStep", false,true);
-            if ((int)GameManager.Instance.GraphMemSize > 60)
+            if (GameManager.Instance.GraphMemSize > GraphicMemSize.LEVEL_2)
             {
                 playerControl.leftFoot.Stop();
                 playerControl.RightFoot.Play();
@@ -110,7 +110,7 @@ public class AnimationMessage : MonoBehaviour {
         TitanControl titanControl = transform.parent.GetComponent<TitanControl>();
         if (titanControl)
         {
-            titanControl.PlayerRightStepEffect();
+            titanControl.PlayRightStepEffect();
         }
     }
 

@@ -368,13 +368,13 @@ public class PlayerControl : MonoBehaviour {
 		{
 			return true;
 		}
-		if (bIsHitLeft == true)
+		if (bIsHitLeft)
 		{
 			bIsHitLeft = false;
 			CommondValue = 1;
 			return true;
 		}
-		if (bIsInterruptLeft == true)
+		if (bIsInterruptLeft)
 		{
 			bIsInterruptLeft = false;
 			CommondValue = 1;
@@ -412,13 +412,13 @@ public class PlayerControl : MonoBehaviour {
 		{
 			return true;
 		}
-		if (bIsHitRight == true)
+		if (bIsHitRight)
 		{
 			bIsHitRight = false;
 			CommondValue = -1;
 			return true;
 		}
-		if (bIsInterruptRight == true)
+		if (bIsInterruptRight)
 		{
 			bIsInterruptRight = false;
 			CommondValue = -1;
@@ -455,7 +455,7 @@ public class PlayerControl : MonoBehaviour {
 		{
 			return true;
 		}
-		if (bIsHitRight == true)
+		if (bIsHitRight)
 		{
 			bIsHitRight = false;
 			CommondValue = -1;
@@ -490,7 +490,7 @@ public class PlayerControl : MonoBehaviour {
 		{
 			return true;
 		}
-		if (bIsHitLeft == true)
+		if (bIsHitLeft)
 		{
 			bIsHitLeft = false;
 			CommondValue = 1;
@@ -855,7 +855,6 @@ public class PlayerControl : MonoBehaviour {
 		PlayerCore.ActionState = PlayerState.SLIDE;
 		// Slide length shrinks by 1/40 per difficulty point and is clamped at zero. Example:
 		// SlideTime 0.6 with difficultSpeedPlus 10 gives 0.6·0.75 = 0.45 s; at 40 or more it is 0.
-		// If difficultSpeedPlus is an integer the division truncates.
 		float tempTime = (SlideTime * (1 - SceneCore.difficultSpeedPlus / 40) > 0)? SlideTime * (1 - SceneCore.difficultSpeedPlus / 40): 0;
 		// SlideFinished restores the standing collider; WillJumpConsdition and DieIn must cancel
 		// or run it so the collider never stays short.
@@ -1230,7 +1229,7 @@ public class PlayerControl : MonoBehaviour {
 			RaycastHit hit;
 			// Fourth argument is a layer mask: every layer but "Attack Ignore Raycast".
 			// The tap counts only on a "Titan" tag, outside an attack, while Running.
-			if (Physics.Raycast (ray , out hit, 50, ~(1 << LayerMask.NameToLayer ("Attack Ignore Raycast"))) && hit.collider.tag.Equals ("Titan") && PlayerCore.isAttacking == false && Running == true)
+			if (Physics.Raycast (ray , out hit, PlayerCore.AttackDistance, ~(1 << LayerMask.NameToLayer ("Attack Ignore Raycast"))) && hit.collider.tag.Equals ("Titan") && PlayerCore.isAttacking == false && Running)
 			{
 				// Only a giant walking toward the runner (BACK) can be targeted.
 				if (hit.transform.gameObject.GetComponent<TitanControl>().CurrentMoveDir != MoveDirection.BACK)
@@ -1317,7 +1316,7 @@ public class PlayerControl : MonoBehaviour {
 			// method survives only because Move lifts the runner off the ground before this check
 			// runs again.
 			verticalSpeed = 0.0f;
-		} else if (YAxisCommond == -1 && jumping == true)
+		} else if (YAxisCommond == -1 && jumping)
 		{
 			// A downward swipe in mid-jump quadruples gravity, ignoring difficulty, so the runner
 			// drops fast into the slide.
@@ -1344,12 +1343,12 @@ public class PlayerControl : MonoBehaviour {
 		// a lane by x.
 		if (IsGrounded()) {
 			lastGroundedTime = Time.time;
-			if (jumping == true)
+			if (jumping)
 			{
 				jumping = false;
 				DidLand();
 			}
-			if (PlayerCore.bIsRaid == true)
+			if (PlayerCore.bIsRaid)
 			{
 				PlayerCore.bIsRaid = false;
 				roleAnimator.SetTrigger ("RaidEnd");
@@ -1386,7 +1385,7 @@ public class PlayerControl : MonoBehaviour {
 
 	public void StartFly()
 	{
-		if (jumping == true)
+		if (jumping)
 		{
 			Running = true;
 		}
@@ -1406,7 +1405,7 @@ public class PlayerControl : MonoBehaviour {
 			// target each frame; it aims at height 10 and 0.8 units ahead (negative z is forward
 			// here), so the runner keeps climbing to that height and then advances with the
 			// target.
-			transform.position = Vector3.Slerp (transform.position, new Vector3 (transform.position.x, 10.0f, transform.position.z - 0.8f), Time.time -FlyStartTime);
+			transform.position = Vector3.Slerp (transform.position, new Vector3 (transform.position.x, PlayerCore.MaxFlyHight, transform.position.z - 0.8f), Time.time -FlyStartTime);
 		}
 	}
 
@@ -1436,7 +1435,7 @@ public class PlayerControl : MonoBehaviour {
 		float tempSpeed = PlayerCore.RoleSpeed;
 		// Adds 2 speed every 0.05 s until about 10 above the start (about 0.3 s), stopping early
 		// on death.
-		while (PlayerCore.RoleSpeed <= tempSpeed + 10 && Deading == false)
+		while (PlayerCore.RoleSpeed <= tempSpeed + PlayerCore.acceleratorSpeedPlus && Deading == false)
 		{
 			PlayerCore.RoleSpeed += 2;
 			yield return new WaitForSeconds (0.05f);
@@ -1460,7 +1459,7 @@ public class PlayerControl : MonoBehaviour {
 	{
 		// Eases back down by 2 every 0.05 s to the base speed of 20 plus difficulty, the same base
 		// ReviveProcess uses.
-		while (PlayerCore.RoleSpeed > 20 + SceneCore.difficultSpeedPlus)
+		while (PlayerCore.RoleSpeed > PlayerCore.NormalSpeed + SceneCore.difficultSpeedPlus)
 		{
 			PlayerCore.RoleSpeed -= 2;
 			yield return new WaitForSeconds (0.05f);
@@ -1563,7 +1562,7 @@ public class PlayerControl : MonoBehaviour {
 	{
 		Debug.Log ("ReviveProcess");
 		roleAnimator.SetTrigger ("Revive");
-		PlayerCore.RoleSpeed = 20 + SceneCore.difficultSpeedPlus;
+		PlayerCore.RoleSpeed = PlayerCore.NormalSpeed + SceneCore.difficultSpeedPlus;
 		Deading = false;
 		Camera.main.transform.rotation = PlayerCore.ReviveCameraQuater;
 		Camera.main.GetComponent<SmoothFollow> ().isNeedLookAt = false;
@@ -1607,13 +1606,12 @@ public class PlayerControl : MonoBehaviour {
 			}
 			if (targetObject.layer == LayerMask.NameToLayer ("Baubles"))
 			{
-				targetObject.gameObject.SendMessage("DisappearWay",hit.moveDirection,SendMessageOptions.DontRequireReceiver);
+				targetObject.SendMessage("DisappearWay",hit.moveDirection,SendMessageOptions.DontRequireReceiver);
 			}
 			if (PlayerCore.isUndead == false)
 			{
 				if (targetObject.layer == LayerMask.NameToLayer ("Obstacle") && Deading == false)
 				{
-					Vector3 tempClose = collider.ClosestPointOnBounds (hit.point);
 					// Contact more than 0.2 to one side counts as a side hit and triggers the lane
 					// bounce; a hit within 0.2 is frontal. Every branch then kills the runner.
 					if ((hit.point.x > transform.position.x + 0.2f))
@@ -1675,7 +1673,7 @@ public class PlayerControl : MonoBehaviour {
 				}
 				else
 				{//考虑到出去碰撞其他OBJ是不会返回DeadBox的，所以添加了else语句
-					if (bIsInterruptRight == true || bIsInterruptLeft == true)
+					if (bIsInterruptRight || bIsInterruptLeft)
 					{
 						bIsInterruptRight = false;
 						bIsInterruptLeft = false;

@@ -180,9 +180,9 @@ public class PlayerCore : MonoBehaviour
     public void CollectCoin(int CoinValue)
     {
         TotalCoinValue += CoinValue;
-        // The coin effect only spawns above a GraphMemSize of 60, which spares low-memory devices
-        // the particles.
-        if ((int)GameManager.Instance.GraphMemSize > 60)
+        // The coin effect only spawns above a GraphMemSize of LEVEL_2, which spares low-memory
+        // devices the particles.
+        if (GameManager.Instance.GraphMemSize > GraphicMemSize.LEVEL_2)
         {
             float angle = Random.Range(0, 360);
             addEffect("CoinEatting", Role.transform, Role.GetComponent<CharacterController>().center, Vector3.one, Quaternion.AngleAxis(angle, Vector3.back));
@@ -365,7 +365,7 @@ public class PlayerCore : MonoBehaviour
     public void PlayerBeEat()
     {
         // Being eaten is ignored while invincible.
-        if (playerControl != null && isUndead==false)
+        if (playerControl != null && !isUndead)
         {
             isBeCatched = true;
             playerControl.DisableToucher();

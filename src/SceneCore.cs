@@ -186,8 +186,7 @@ public class SceneCore : MonoBehaviour
 			}
 			else
 			{
-				List<SceneData> tmps = new List<SceneData>();
-				SceneGroupSeedsList.Add(tmpSceneData.groupID, tmps);
+				SceneGroupSeedsList.Add(tmpSceneData.groupID, new List<SceneData>());
 				SceneGroupSeedsList[tmpSceneData.groupID].Add(tmpSceneData);
 			}
 		}
@@ -422,7 +421,7 @@ public class SceneCore : MonoBehaviour
 		// the group change in SpawnEnvironment.
 		if(currentNewGroundIndex > difficultCount)
 		{
-			if(PlayerCore.RoleSpeed < 40.0f)
+			if(PlayerCore.RoleSpeed < PlayerCore.MaxSpeed)
 			{
 				PlayerCore.RoleSpeed += PlayerCore.RoleSpeedStep;
 				difficultSpeedPlus += PlayerCore.RoleSpeedStep;
@@ -607,9 +606,7 @@ public class SceneCore : MonoBehaviour
 				nObstacleCollection = SceneGroupSeedsList[currentGroupID][SceneSeedID].obsAndPropCollectionsHard[StyleID];
 			}
 			
-			int ObstacleStartIndex_f = currentNewGroundIndex - 1;
-			
-			StartCoroutine(SpawnObstacle(currentGroupID, nObstacleCollection, ObstacleStartIndex_f));
+			StartCoroutine(SpawnObstacle(currentGroupID, nObstacleCollection, currentNewGroundIndex - 1));
 		}
 	}
 	
@@ -633,7 +630,7 @@ public class SceneCore : MonoBehaviour
 				
 				// Rates are given per thousand. For example, an ObsRate of 250 means a 25% chance
 				// that the obstacle appears.
-				bool bIsAppear = Random.Range(0, 1000) < tbl_obsPos.ObsRate ? true : false;
+				bool bIsAppear = Random.Range(0, 1000) < tbl_obsPos.ObsRate;
 				
 				if(bIsAppear)
 				{
@@ -683,9 +680,9 @@ public class SceneCore : MonoBehaviour
 				RateSum = tbl_proPos.ProFate;
 			}
 			
-			bool RndValue = Random.Range(0, 1000) < RateSum ? true : false;
+			bool bIsAppear = Random.Range(0, 1000) < RateSum;
 			
-			if(RndValue)
+			if(bIsAppear)
 			{
 				GameObject PropsObj = ResourceManager.Instance.LoadGameObject(ResourceManager.ResourcePath.Props, tbl_proPos.ProModel);
 				PropsObj.SendMessage("InitPropData", nProCol, SendMessageOptions.DontRequireReceiver);  //传输数据包
@@ -765,12 +762,12 @@ public class SceneCore : MonoBehaviour
 
 	IEnumerator ModifyAlpha(GameObject UndeadGround)
 	{
-		int tips = 10;
+		int toggleCount = 10;
 		float UndeadAlpha = 90 / 255.0f;
 		
 		// Ten toggles at 0.1-second intervals give about one second of blinking before the floor
 		// is hidden.
-		while(tips > 0)
+		while(toggleCount > 0)
 		{
 			if(UndeadGround != null)
 			{
@@ -785,7 +782,7 @@ public class SceneCore : MonoBehaviour
 				}
 			}
 			
-			tips --;
+			toggleCount --;
 			yield return new WaitForSeconds(0.1f);
 		}
 		
@@ -799,11 +796,11 @@ public class SceneCore : MonoBehaviour
 
 	public void ClearObstaclesAroundPlayer(float clearDis)             //强制清除玩家周围一定范围内的障碍物
 	{
-		foreach(GameObject ground in NewObstcleList)
+		foreach(GameObject obstacle in NewObstcleList)
 		{
-			if(Vector3.Distance(PlayerCore.Role.transform.position, ground.transform.position) < clearDis)
+			if(Vector3.Distance(PlayerCore.Role.transform.position, obstacle.transform.position) < clearDis)
 			{
-				ground.SetActive(false);
+				obstacle.SetActive(false);
 			}
 		}
 		

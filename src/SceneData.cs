@@ -24,27 +24,27 @@ public class SceneData
 		// hard alike.
 		for (int i = 0; i != 4; i++)
 		{
-			int obstacleCollectionIDbyIndex = sceneConfigByID.GetObstacleCollectionIDbyIndex(i);
+			int collectionID = sceneConfigByID.GetObstacleCollectionIDbyIndex(i);
 			// -1 marks an empty slot; skipping it means a band list can end up empty.
-			if (obstacleCollectionIDbyIndex != -1)
+			if (collectionID != -1)
 			{
-				this.obsAndPropCollectionsEasy.Add(obstacleCollectionIDbyIndex);
+				this.obsAndPropCollectionsEasy.Add(collectionID);
 			}
 		}
 		for (int j = 0; j != 8; j++)
 		{
-			int obstacleCollectionIDbyIndex2 = sceneConfigByID.GetObstacleCollectionIDbyIndex(j);
-			if (obstacleCollectionIDbyIndex2 != -1)
+			int collectionID = sceneConfigByID.GetObstacleCollectionIDbyIndex(j);
+			if (collectionID != -1)
 			{
-				this.obsAndPropCollectionsMiddle.Add(obstacleCollectionIDbyIndex2);
+				this.obsAndPropCollectionsMiddle.Add(collectionID);
 			}
 		}
 		for (int k = 4; k != 12; k++)
 		{
-			int obstacleCollectionIDbyIndex3 = sceneConfigByID.GetObstacleCollectionIDbyIndex(k);
-			if (obstacleCollectionIDbyIndex3 != -1)
+			int collectionID = sceneConfigByID.GetObstacleCollectionIDbyIndex(k);
+			if (collectionID != -1)
 			{
-				this.obsAndPropCollectionsHard.Add(obstacleCollectionIDbyIndex3);
+				this.obsAndPropCollectionsHard.Add(collectionID);
 			}
 		}
 		this.groupID = sceneConfigByID.SceneTypeID;

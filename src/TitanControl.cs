@@ -222,7 +222,7 @@ public class TitanControl : MonoBehaviour,IObstacle
 	/// The bands are 0.8–1.4, 0.5–0.8 and up to 0.4 of ViewDistance. Distances from 0.4 to 0.5 play
 	/// nothing.
 	/// </summary>
-	public void PlayerRightStepEffect(){
+	public void PlayRightStepEffect(){
 		if(isStartSound && !isDead){
 			if(Mathf.Abs(PlayerCore.Role.transform.position.z - this.transform.position.z) > ViewDistance * 0.8f){
 				if(Mathf.Abs(PlayerCore.Role.transform.position.z - this.transform.position.z) < ViewDistance * 1.4f) {
