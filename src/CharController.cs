@@ -71,8 +71,7 @@ public class CharController: BaseController<MainLogic>
 
     public void OnTabButtonClick(GameObject go, bool isActive)
     {
-        string goName = go.name;
-        switch (goName)
+        switch (go.name)
         {
             case "RoleContent":
                 if (isActive)
@@ -216,7 +215,7 @@ public class CharController: BaseController<MainLogic>
             }
 
 
-            UIEventListener.Get(inventoryItem).onClick += this.OnRoleSelect;
+            UIEventListener.Get(inventoryItem).onClick += OnRoleSelect;
         }
     }
 
@@ -343,8 +342,8 @@ public class CharController: BaseController<MainLogic>
         // and a non-digit throws.
         int index = int.Parse(name.Substring(name.Length - 1)) - 1 >= 0 ? int.Parse(name.Substring(name.Length - 1)) - 1 : 0;
         currentClothIndex = index;
-        int taid = currentRole.clothList[index];
-        Tab_ClothesConfig clotheConfig = TableManager.GetClothesConfigByID(taid);
+        int clothID = currentRole.clothList[index];
+        Tab_ClothesConfig clotheConfig = TableManager.GetClothesConfigByID(clothID);
         string mainTexture = clotheConfig.Cloth3d;
 
         ItemName.text = Game.BaseModule.LanguageManager.GetWords(clotheConfig.NameId);
@@ -354,14 +353,13 @@ public class CharController: BaseController<MainLogic>
         // role has fewer cloths than that index, it throws even when the role is not the current
         // one, because the role check happens first but the && only short-circuits when it is
         // false.
-        if (currentRole.roleID == PlayerMyself.GetMe().currentRoleID && taid == currentRole.clothList[PlayerMyself.GetMe().currentClothID])
+        if (currentRole.roleID == PlayerMyself.GetMe().currentRoleID && clothID == currentRole.clothList[PlayerMyself.GetMe().currentClothID])
         {
             SetSelectionState(true, string.Empty, false, true);
         }
         else
         {
-            bool IsCoin = PlayerMyself.GetMe().IsClothOwner(currentRole.roleID, index);
-            if (IsCoin)
+            if (PlayerMyself.GetMe().IsClothOwner(currentRole.roleID, index))
             {
                 SetSelectionState(true, string.Empty, true, false);
                 // Plain assignment, not +=, so the button always has exactly one handler for its
@@ -395,22 +393,21 @@ public class CharController: BaseController<MainLogic>
         {
             // currentClothIndex is -1 until ChangeCloth has run, so this path requires a cloth to
             // have been shown first.
-            int taid = currentRole.clothList[currentClothIndex];
-			if (currentRole.roleID == PlayerMyself.GetMe().currentRoleID && taid == currentRole.clothList[PlayerMyself.GetMe().currentClothID])
+            int clothID = currentRole.clothList[currentClothIndex];
+			if (currentRole.roleID == PlayerMyself.GetMe().currentRoleID && clothID == currentRole.clothList[PlayerMyself.GetMe().currentClothID])
 			{
 				SetSelectionState(true, string.Empty, false, true);
 			}
 			else
 			{
-				bool IsCoin = PlayerMyself.GetMe().IsClothOwner(currentRole.roleID, currentClothIndex);
-				if (IsCoin)
+				if (PlayerMyself.GetMe().IsClothOwner(currentRole.roleID, currentClothIndex))
 				{
 					SetSelectionState(true, string.Empty, true, false);
 					UIEventListener.Get(SelectionButton).onClick = OnSelectionPurchase;
 				}
 				else
 				{
-					Tab_ClothesConfig clotheConfig = TableManager.GetClothesConfigByID(taid);
+					Tab_ClothesConfig clotheConfig = TableManager.GetClothesConfigByID(clothID);
 					string price = clotheConfig.Dollor > 0 ? clotheConfig.Dollor.ToString() : clotheConfig.Coin.ToString();
 					if (clotheConfig.Dollor > 0)
 					{
@@ -492,8 +489,8 @@ public class CharController: BaseController<MainLogic>
             Tab_EquipConfig equipConfig = TableManager.GetEquipConfigByID(EquipDataList[i].equipID);
             if (equipConfig != null)
             {
-                UITexture roleTexture = inventoryItem.transform.FindChild("EquipIcon").GetComponent<UITexture>();
-                ResourceManager.Instance.LoadUITexture(roleTexture, ResourceManager.ResourcePath.Equip, equipConfig.Icon2d, true);
+                UITexture equipTexture = inventoryItem.transform.FindChild("EquipIcon").GetComponent<UITexture>();
+                ResourceManager.Instance.LoadUITexture(equipTexture, ResourceManager.ResourcePath.Equip, equipConfig.Icon2d, true);
 
                 if (equipConfig.NameId == -1)
                 {
@@ -511,7 +508,7 @@ public class CharController: BaseController<MainLogic>
                 inventoryItem.transform.FindChild("Payed").gameObject.SetActive(false);
             }
 
-            UIEventListener.Get(inventoryItem).onClick += this.OnEquipSelect;
+            UIEventListener.Get(inventoryItem).onClick += OnEquipSelect;
         }
     }
 
@@ -617,7 +614,6 @@ public class CharController: BaseController<MainLogic>
         mainLogic.OpenPaymentWindow();
     }
 
-    private static Dictionary<string, int> cg; 
     /// <summary>
     /// isPay means owned. Owned items show "已 选" (selected, button disabled) or "选 择" (select).
     /// Unowned items show the price with a coin or real-money icon picked by isDollor.
@@ -682,9 +678,9 @@ public class CharController: BaseController<MainLogic>
 		// The price is read back from the button label. A non-numeric label, such as a selected or
 		// owned item, makes the click do nothing. A price of 0 in both currencies also does
 		// nothing.
-		string nn = go.GetComponentInChildren<UILabel>().text;
-		int hapr;
-		if (int.TryParse(nn, out hapr))
+		string priceText = go.GetComponentInChildren<UILabel>().text;
+		int price;
+		if (int.TryParse(priceText, out price))
 		{
 	        if (RoleContent.activeSelf)
 	        {

@@ -211,7 +211,7 @@ public class GiftController : BaseController <MainLogic>{
 						PlayerMyself.GetMe().EarnMoney(gift_conf.CoinNum);
 					}
 					// Records the fixed price giftPrice, whatever the gift contains.
-					PlayerMyself.GetMe().IncreasePayInfo((int)giftPrice);
+					PlayerMyself.GetMe().IncreasePayInfo(giftPrice);
 				}
 			}
 		}

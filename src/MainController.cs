@@ -56,18 +56,18 @@ public class MainController : BaseController <MainLogic>{
 		foreach(DictionaryEntry pair in GiftHashtable)
 		{		
 			GiftData temp_giftData = new GiftData((int)pair.Key);
-			switch ((int)temp_giftData.gift_type) {
-			case (int)GiftType.DUTY_GIFT:
+			switch (temp_giftData.gift_type) {
+			case GiftType.DUTY_GIFT:
 				if(temp_giftData.duty_time != -1)
 				{
 					// The cast to DayOfWeek counts Sunday as 0.
 					DutyGiftDataDic.Add((DayOfWeek)temp_giftData.duty_time, temp_giftData);
 				}
 				break;
-			case (int)GiftType.ACTIVITY_GIFT:
+			case GiftType.ACTIVITY_GIFT:
 				ActivityDataList.Add(temp_giftData);
 				break;
-			case (int)GiftType.LIMIT_GIFT:
+			case GiftType.LIMIT_GIFT:
 				LimitDataList.Add(temp_giftData);
 				break;
 			}
@@ -128,7 +128,7 @@ public class MainController : BaseController <MainLogic>{
 		if (PlayerMyself.GetMe().LastGiftID == -1) {
 			
 			// 80% activity gift, 20% limited gift. An empty list makes the indexing throw.
-			bool isActivityGift = UnityEngine.Random.Range (0, 1000) < 800 ? true : false;
+			bool isActivityGift = UnityEngine.Random.Range (0, 1000) < 800;
 
 			if(isActivityGift)
 			{
@@ -144,9 +144,8 @@ public class MainController : BaseController <MainLogic>{
 				ActivityGift.SetActive(true);
 
 				// The four-argument TimeSpan is days, hours, minutes, seconds; the three-argument
-				// one at 510 is hours, minutes, seconds.
-				TimeSpan init = new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0);
-				remainTime =  init;
+				// one for a limited gift is hours, minutes, seconds.
+				remainTime =  new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0);
 			}
 			else
 			{
@@ -159,8 +158,7 @@ public class MainController : BaseController <MainLogic>{
 				LimitGift.SetActive(true);
 				ActivityGift.SetActive(false);
 				
-				TimeSpan init = new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0);
-				remainTime =  init;
+				remainTime =  new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0);
 			}
 		}else {	
 			JaldeLio.Table.Tab_GiftConfig lastGiftConfig = JaldeLio.Table.TableManager.GetGiftConfigByID(PlayerMyself.GetMe().LastGiftID);
@@ -168,7 +166,7 @@ public class MainController : BaseController <MainLogic>{
 			{
 				if(spanTime.TotalDays >= PlayerMyself.GetMe().GiftLastTime)
 				{
-					bool isActivityGift = UnityEngine.Random.Range (0, 1000) < 800 ? true : false;
+					bool isActivityGift = UnityEngine.Random.Range (0, 1000) < 800;
 					
 					if(isActivityGift)
 					{
@@ -181,8 +179,7 @@ public class MainController : BaseController <MainLogic>{
 						LimitGift.SetActive(false);
 						ActivityGift.SetActive(true);
 						
-						TimeSpan init = new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0);
-						remainTime =  init;
+						remainTime =  new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0);
 					}
 					else
 					{
@@ -195,8 +192,7 @@ public class MainController : BaseController <MainLogic>{
 						LimitGift.SetActive(true);
 						ActivityGift.SetActive(false);
 						
-						TimeSpan init = new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0);
-						remainTime =  init;
+						remainTime =  new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0);
 					}
 				}
 				else
@@ -204,8 +200,7 @@ public class MainController : BaseController <MainLogic>{
 					currentGiftID = PlayerMyself.GetMe().LastGiftID;
 					LimitGift.SetActive(false);
 					ActivityGift.SetActive(true);
-					TimeSpan init = new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0);
-					remainTime =  init - spanTime;
+					remainTime =  new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0) - spanTime;
 				}
 			}
 			else if(lastGiftConfig.DisType == (int)GiftType.LIMIT_GIFT)
@@ -223,16 +218,14 @@ public class MainController : BaseController <MainLogic>{
 					LimitGift.SetActive(false);
 					ActivityGift.SetActive(true);
 					
-					TimeSpan init = new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0);
-					remainTime =  init;
+					remainTime =  new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0, 0);
 				}
 				else
 				{
 					currentGiftID = PlayerMyself.GetMe().LastGiftID;
 					LimitGift.SetActive(true);
 					ActivityGift.SetActive(false);
-					TimeSpan init = new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0);
-					remainTime =  init - spanTime;
+					remainTime =  new TimeSpan(PlayerMyself.GetMe().GiftLastTime, 0, 0) - spanTime;
 				}
 			}
 		}
@@ -241,11 +234,11 @@ public class MainController : BaseController <MainLogic>{
 		// out.
 		if(remainTime.Days > 0)
 		{
-			RemainTimeText.text = (int)remainTime.Days + "天" + (int)remainTime.Hours + "小时" + (int)remainTime.Minutes + "分" + (int)remainTime.Seconds + "秒";
+			RemainTimeText.text = remainTime.Days + "天" + remainTime.Hours + "小时" + remainTime.Minutes + "分" + remainTime.Seconds + "秒";
 		}
 		else
 		{
-			RemainTimeText.text = (int)remainTime.Hours + "小时" + (int)remainTime.Minutes + "分" + (int)remainTime.Seconds + "秒";
+			RemainTimeText.text = remainTime.Hours + "小时" + remainTime.Minutes + "分" + remainTime.Seconds + "秒";
 		}
 		// Each successful time callback restarts the tick coroutine, so only one counts down.
 		StopCoroutine("TimeTick");
@@ -268,11 +261,11 @@ public class MainController : BaseController <MainLogic>{
 			}
 			if(remainTime.Days > 0)
 			{
-				RemainTimeText.text = (int)remainTime.Days + "天" + (int)remainTime.Hours + "小时" + (int)remainTime.Minutes + "分" + (int)remainTime.Seconds + "秒";
+				RemainTimeText.text = remainTime.Days + "天" + remainTime.Hours + "小时" + remainTime.Minutes + "分" + remainTime.Seconds + "秒";
 			}
 			else
 			{
-				RemainTimeText.text = (int)remainTime.Hours + "小时" + (int)remainTime.Minutes + "分" + (int)remainTime.Seconds + "秒";
+				RemainTimeText.text = remainTime.Hours + "小时" + remainTime.Minutes + "分" + remainTime.Seconds + "秒";
 			}
 			yield return new WaitForSeconds(1);
 		}
@@ -308,7 +301,7 @@ public class MainController : BaseController <MainLogic>{
 	private void BeginPlayer(bool isYes)
 	{
 		// Answering "no" on the novice prompt starts the guide; either answer then starts the run.
-		if(PlayerMyself.GetMe().IsNovice == 1 && isYes == false)
+		if(PlayerMyself.GetMe().IsNovice == 1 && !isYes)
 		{
 			//guide player
 			GuideManager.Instance.Init();

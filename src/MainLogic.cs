@@ -48,7 +48,7 @@ public class MainLogic : LogicBase {
     /// </summary>
     void Update() {
         if (Input.GetKeyDown(KeyCode.Escape)) {
-            if (GameManager.Instance.bIsCanEscape == false) return;
+            if (!GameManager.Instance.bIsCanEscape) return;
 
             if (lastControllerName != null) {
                 switch (currentControllerName) {

@@ -44,8 +44,7 @@ public class ResultController : BaseController <MainLogic>{
 			// with 6 becomes [9,7,6,5,3,2].
 			for(int i= 5;i>temp_index;i--)
 			{	
-				int temp_int = temp_array[i-1];
-				temp_array[i] = temp_int;
+				temp_array[i] = temp_array[i-1];
 			}
 			
 			temp_array[temp_index] = PlayerCore.RunningDistance;

@@ -143,8 +143,7 @@ public class RunningController : BaseController<MainLogic> {
         {
             // Fill step is the frame's share of CDTime, so the bar fills in CDTime seconds at any
             // frame rate.
-            float value = Time.deltaTime / CDTime;
-            coolDownFill.fillAmount += value;
+            coolDownFill.fillAmount += Time.deltaTime / CDTime;
             yield return null;
         }
         yield return null;

@@ -19,9 +19,9 @@ public class SignController : BaseController<MainLogic> {
     //Control the UI of the SignWindow
     public override  void InitController () {
         base.InitController ();        
-        foreach (GameObject gameObject in signInfoList)
+        foreach (GameObject signInfo in signInfoList)
         {
-            SetSignInfoState(gameObject, false, false);
+            SetSignInfoState(signInfo, false, false);
         }
     }
 
@@ -46,7 +46,7 @@ public class SignController : BaseController<MainLogic> {
     void OnGetTimeFailed()
     {
         TipsManager.removeTimeoutFunction();
-        TipsManager.ShowMessageTipsByID(7, null, this.OnCloseClick);        
+        TipsManager.ShowMessageTipsByID(7, null, OnCloseClick);        
     }
 
     void OnGetTimeFinished(System.DateTime realTime)
@@ -58,8 +58,6 @@ public class SignController : BaseController<MainLogic> {
         nNowYear = realTime.Year;
         nNowDay = realTime.DayOfYear;
 
-        TimeSpan timeDuration = realTime - PlayerMyself.GetMe().LastLoginTime;
-        
         // Across one year boundary the streak survives only from day 365 or 366 to day 1; any
         // other jump resets it.
         if (nNowYear - PlayerMyself.GetMe().LastLoginYear == 1)

@@ -16,9 +16,9 @@ public class StoreController : BaseController<MainLogic>
     public string PayItem = "PayItem";
 
     public const int betBase = 1000;
-    private int curBet = 1000;
+    private int curBet = betBase;
     // The bet charged for the spin in progress, which pays out whatever curBet becomes meanwhile.
-    private int spinBet = 1000;
+    private int spinBet = betBase;
     public bool isBetFinished = true;
     // The spin in progress, and whether leaving the store stopped it before it paid out.
     private IEnumerator spin;
@@ -173,8 +173,7 @@ public class StoreController : BaseController<MainLogic>
     {
         // Dispatch goes by GameObject name, so renaming a content object in the scene silently
         // stops its page from being built.
-        string n = go.name;
-        switch (n)
+        switch (go.name)
         {
             case "UpdateContent":
                 if (isActive)
@@ -420,11 +419,11 @@ public class StoreController : BaseController<MainLogic>
     public void OnPaySelect(GameObject go)
     {
         // If no goods_id matches, info keeps its defaults and is still passed to MakePurchase.
-        int index = int.Parse(go.name);
+        int goodsID = int.Parse(go.name);
         PurchaseInfo info = new PurchaseInfo();
         foreach (var data in PayDataList)
         {
-            if (data.goods_id == index)
+            if (data.goods_id == goodsID)
             {
                 info.goodsID = data.goods_id;
                 info.goodsDis = data.payDiscription;
@@ -502,13 +501,12 @@ public class StoreController : BaseController<MainLogic>
         // returns at least 720, which stays larger than any z angle below 360.
         rndResult -= (int)lastRotateValue;
         
-        // time is 4 / rndResult, so passing frame count rndResult / 4 as curve input gives time *
-        // frames, about 1; e.g. 1000 degrees runs 250 frames.
-        float time = (float)1 / rndResult * 4;
-        int count = rndResult / 4;
-        // Arguments go in as (count, timer, speed) positionally: angle, frame count, per-frame
-        // curve step.
-        spin = Rotation(rndResult, count, time, lastRotateValue);
+        // curveStep is 4 / rndResult, so over frameCount = rndResult / 4 frames the curve input
+        // curveStep * frame reaches about 1; e.g. 1000 degrees runs 250 frames.
+        float curveStep = (float)1 / rndResult * 4;
+        int frameCount = rndResult / 4;
+        // Rotation takes the angle to turn, the frame count and the per-frame curve step.
+        spin = Rotation(rndResult, frameCount, curveStep, lastRotateValue);
         StartCoroutine(spin);
         isBetFinished = false;
     }
@@ -597,21 +595,21 @@ public class StoreController : BaseController<MainLogic>
     /// <summary>
     /// do rotation animation
     /// </summary>
-    /// <param name="count">rotation angle</param>
-    /// <param name="timer"></param>
-    /// <param name="speed"></param>
+    /// <param name="angle">rotation angle</param>
+    /// <param name="frameCount"></param>
+    /// <param name="curveStep"></param>
     /// <param name="lastRotateValue"></param>
     /// <returns></returns>
-    IEnumerator Rotation(int count, int timer, float speed, float lastRotateValue)
+    IEnumerator Rotation(int angle, int frameCount, float curveStep, float lastRotateValue)
     {
-        float totalAngle = 0f;
-        // One frame per step; the curve is sampled at totalAngle * speed, from 0 up to about 1.
-        while (totalAngle < timer)
+        float frame = 0f;
+        // One frame per step; the curve is sampled at frame * curveStep, from 0 up to about 1.
+        while (frame < frameCount)
         {
             Round.transform.localRotation = Quaternion.AngleAxis(
-                Mathf.Lerp(lastRotateValue, lastRotateValue + count, curve.Evaluate(totalAngle * speed)),
+                Mathf.Lerp(lastRotateValue, lastRotateValue + angle, curve.Evaluate(frame * curveStep)),
                 Vector3.forward);
-            totalAngle++;
+            frame++;
             yield return null;
         }
         OnGamableFinished();
@@ -623,7 +621,6 @@ public class StoreController : BaseController<MainLogic>
     /// </summary>
     private void OnGamableFinished()
     {
-        float fFinishedRotateValue = Round.transform.localEulerAngles.z;
         // The flag is cleared before paying out so the GAMBLE_MORE re-spin below is not blocked.
         isBetFinished = true;
 
