@@ -27,7 +27,7 @@ public class ActiveObstacleControl : MonoBehaviour , IObstacle {
 
         // Only obstacles picked in InitObstacleData watch for the runner, so InitObstacleData has
         // to run before Start to have any effect.
-        if (bIsNeedActive == true)
+        if (bIsNeedActive)
         {
             StartCoroutine(View(fViewDistance));
         }
@@ -40,7 +40,7 @@ public class ActiveObstacleControl : MonoBehaviour , IObstacle {
 
         // ObsActiveRate is per thousand. Range(0,1000) gives 0..999, so a rate of 250 activates
         // about 25% of obstacles.
-        bool isNeedActivate = UnityEngine.Random.Range(0, 1000) < obstaclePostionConfig.ObsActiveRate ? true : false;
+        bool isNeedActivate = UnityEngine.Random.Range(0, 1000) < obstaclePostionConfig.ObsActiveRate;
         if (isNeedActivate)
         {
             bIsNeedActive = true;

@@ -93,7 +93,7 @@ public class CameraControl : MonoBehaviour {
         if (collider.gameObject.layer == LayerMask.NameToLayer("Baubles"))
         {
             ScarecrowControl scarecrowControl = collider.gameObject.GetComponent<ScarecrowControl>();
-            if (scarecrowControl != null && scarecrowControl.bIsHit == true)
+            if (scarecrowControl != null && scarecrowControl.bIsHit)
             {
                 collider.gameObject.transform.parent = this.transform;
                 scarecrowControl.SlipOff();

@@ -19,14 +19,14 @@ public class FSMManager
 			this.currentStateID = a_stateID;
 		}
 	}
-	public void AddState(StateID stateID, FSMState sm)
+	public void AddState(StateID stateID, FSMState state)
 	{
 		if (this.mMap.ContainsKey(stateID))
 		{
 			Debug.Log("FSM error:" + stateID.ToString() + " already exist!!!!");
 		}
 		// A duplicate ID is logged, then Add throws ArgumentException.
-		this.mMap.Add(stateID, sm);
+		this.mMap.Add(stateID, state);
 	}
 	public void RemoveState(StateID stateID)
 	{
@@ -42,17 +42,13 @@ public class FSMManager
 		this.triggeredTran = null;
 		if (this.currentFSMState != null)
 		{
-			using (List<FSMTransition>.Enumerator enumerator = this.currentFSMState.GetTransitions.GetEnumerator())
+			foreach (FSMTransition transition in this.currentFSMState.GetTransitions)
 			{
-				while (enumerator.MoveNext())
+				if (transition.isTriggered())
 				{
-					FSMTransition current = enumerator.Current;
-					if (current.isTriggered())
-					{
-						this.triggeredTran = current;
-						// Only the first triggered transition, in list order, fires per tick.
-						break;
-					}
+					this.triggeredTran = transition;
+					// Only the first triggered transition, in list order, fires per tick.
+					break;
 				}
 			}
 		}

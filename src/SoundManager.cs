@@ -193,8 +193,8 @@ public class SoundManager : MonoBehaviour
                 return;
             }
 
-            AudioClip crossfadeClip = ResourceManager.Instance.LoadSoundObject(ResourceManager.ResourcePath.Sounds, SoundName);
-            if (crossfadeClip == null)
+            AudioClip soundClip = ResourceManager.Instance.LoadSoundObject(ResourceManager.ResourcePath.Sounds, SoundName);
+            if (soundClip == null)
             {
                 Debug.LogError("Sound: " + SoundName + " IS NOT EXIST!");
                 return;
@@ -212,7 +212,7 @@ public class SoundManager : MonoBehaviour
             }
             else
             {
-                AudioStackItem StackItem = new AudioStackItem(crossfadeClip, SoundName, isLoop);
+                AudioStackItem StackItem = new AudioStackItem(soundClip, SoundName, isLoop);
                 // Clips loaded by name get a fixed priority of 5000 (5*1000).
                 StackItem.Priority = 5*1000;
                 StackItem.TargetVolume = Volume;
@@ -267,7 +267,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void ModifySoundState(SoundType soundType)
     {
-        if (bSound == true)
+        if (bSound)
         {
             return;
         }

@@ -19,7 +19,7 @@ public class TargetControl : MonoBehaviour {
 
     void Update()
     {
-        if (animator && isStartPunch == true)
+        if (animator && isStartPunch)
         {
             if (isFromLeft)
             {
