@@ -81,8 +81,8 @@ namespace UnityEngine
                 case "trigger": m_TriggerSets[name] = value; return true;
                 case "event": m_TriggerEvents[name] = value; return true;
                 case "loop":
-                    string[] pp = value.Split(':');
-                    Loop loop = new Loop { message = name, period = ParseFloat(pp[0]), param = pp.Length > 1 ? pp[1].Trim() : "", offset = pp.Length > 2 ? ParseFloat(pp[2]) : 0f };
+                    string[] parts = value.Split(':');
+                    Loop loop = new Loop { message = name, period = ParseFloat(parts[0]), param = parts.Length > 1 ? parts[1].Trim() : "", offset = parts.Length > 2 ? ParseFloat(parts[2]) : 0f };
                     loop.elapsed = loop.offset;
                     m_Loops.Add(loop);
                     return true;

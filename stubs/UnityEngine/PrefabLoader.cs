@@ -241,8 +241,8 @@ namespace UnityEngine
                 return list;
             }
             if (!type.IsValueType && type != typeof(string) && value == "null") return null;
-            ConstructorInfo target = type.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) });
-            if (target != null && !typeof(Object).IsAssignableFrom(type))
+            ConstructorInfo constructor = type.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) });
+            if (constructor != null && !typeof(Object).IsAssignableFrom(type))
             {
                 int colon = value.IndexOf(':'), dot = value.LastIndexOf('.');
                 if (colon < 0 || dot < colon) throw new FormatException("expected path:Type.Method");
@@ -251,7 +251,7 @@ namespace UnityEngine
                 if (ct == null) throw new FormatException("no component type " + typeName);
                 MonoBehaviour mb = Find(root, value.Substring(0, colon), ct) as MonoBehaviour;
                 if (mb == null) throw new FormatException("no " + typeName + " at " + value.Substring(0, colon));
-                return target.Invoke(new object[] { mb, value.Substring(dot + 1) });
+                return constructor.Invoke(new object[] { mb, value.Substring(dot + 1) });
             }
             if (typeof(Object).IsAssignableFrom(type))
             {
